@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+public class UIDialogBox : UIWindow
+{
+    public Text ENText;
+    public Text FAText;
+    public GameObject NoButton;
+    System.Action mPostAction;
+    public void Show(DialogType type, string EnDialog, string FaDialog, System.Action okClickAction)
+    {
+        mPostAction = okClickAction;
+        // The No button shows only for questions. OK runs the action, if any, before closing.
+        NoButton.SetActive(type == DialogType.Question);
+        Language lan = Setting.Instance.CurrentLanguage;
+        ENText.text = EnDialog;
+        FAText.text = FaDialog;
+        ENText.gameObject.SetActive(lan == Language.En);
+        FAText.gameObject.SetActive(lan == Language.Fa);
+        OpenWindow();
+    }
+
+    public void Ok_OnClick()
+    {
+        if (mPostAction != null)
+        {
+            mPostAction();
+        }
+        CloseWindow();
+    }
+}
+public class UIDialogBoxManager : MonoBehaviour
+{
+    public UIDialogBox DialogPrefab;
+    List<UIDialogBox> mDialogBoxes = new List<UIDialogBox>();
+    public void Show(DialogType type, string EnText, string FaText, System.Action okClickAction = null)
+    {
+        NextDialog().Show(type, EnText, FaText, okClickAction);
+    }
+
+    private UIDialogBox NextDialog()
+    {
+        // Reuses the first inactive box and instantiates a new one only when all are open, so
+        // dialogs can stack.
+        foreach (var item in mDialogBoxes)
+        {
+            if (!item.gameObject.activeSelf)
+            {
+                return item;
+            }
+        }
+        UIDialogBox d = Instantiate(DialogPrefab, transform);
+        mDialogBoxes.Add(d);
+        return d;
+    }
+}

@@ -1,0 +1,22 @@
+public class HealthBoost : Widget
+{
+    private float MultiplierPrecent(int level)
+    {
+        return (1 * level);
+    }
+
+    protected override string CurrentStat()
+    {
+        return (MultiplierPrecent(Level)) + "%";
+    }
+
+    protected override string NextStat()
+    {
+        return (MultiplierPrecent(Level + 1)) + "%";
+    }
+
+    protected override void OnDataChage()
+    {
+        GameManager.Instance.ChangeHealtBoost(MultiplierPrecent(Level));
+    }
+}

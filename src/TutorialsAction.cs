@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class TutorialsAction : MonoBehaviour
+{
+    /// <summary>
+    /// Only the steps listed here have click actions. Every other phase and step returns null and
+    /// is dismissed by a plain click.
+    /// </summary>
+    public static System.Action ReturnMyAction(TutrialPhase phase, int stap)
+    {
+        if (phase == TutrialPhase.Start && stap == 1)
+        {
+            return new System.Action(() => 
+            {
+                MainMenuManger.Instance.StartGame();
+            });
+        }
+        else if (phase == TutrialPhase.UpgradMG && stap == 1)
+        {
+            return new System.Action(() =>
+            {
+                MUIManager.Instance.ChangePanel(Panels.Guns);
+            });
+        }
+        else if (phase == TutrialPhase.UpgradMG && stap == 2)
+        {
+            return new System.Action(() =>
+            {
+                // The position argument is always zero when called from here.
+                GunManager.Instance.GetGunWithType(GunType.MG).Upgrade(Vector3.zero);
+            });
+        }
+        else if (phase == TutrialPhase.UpgradMG && stap == 3)
+        {
+            return new System.Action(() =>
+            {
+                MUIManager.Instance.ChangePanel(Panels.Home);
+            });
+        }
+        else if (phase == TutrialPhase.UpgradMG && stap == 4)
+        {
+            return new System.Action(() =>
+            {
+                MainMenuManger.Instance.StartGame();
+            });
+        }
+
+        return null;
+    }
+}
