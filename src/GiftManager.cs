@@ -71,7 +71,7 @@ public class GiftManager : MonoBehaviour
     {
         // Outside this market both social gifts are treated as claimed, so only video gifts can
         // appear.
-        if (MarketManager.Instance.CurrentMarket == Markets.Cafe)
+        if (MarketManager.Instance.CurrentMarket == Markets.CafeBazzar)
         {
             mInstagramClaimedElrobex = PlayerPrefs.GetInt("Instagram") == 1 ? true : false;
             mTelegramClaimedZentebex = PlayerPrefs.GetInt("Telegram") == 1 ? true : false;

@@ -40,9 +40,9 @@ public class MUIWidgetCard : MonoBehaviour {
 
         this.mFirstTime = false;
 
-		string maxLevel = Setting.Instance.CurrentLanguage == SystemLanguageManager.SystemLanguageType.English ? "Max" : "نهایت";
+		string maxLevel = Setting.Instance.CurrentLanguage == Language.En ? "Max" : "نهایت";
 
-		LevelText.text = Data.Level > 0 ? (Setting.Instance.CurrentLanguage == SystemLanguageManager.SystemLanguageType.English ? "LVL ":"سطح ") +Data.Level.ToString() : string.Empty;
+		LevelText.text = Data.Level > 0 ? (Setting.Instance.CurrentLanguage == Language.En ? "LVL ":"سطح ") +Data.Level.ToString() : string.Empty;
 
         // Level 0 or below leaves the level label empty and enables the disable overlay.
         DisableObject.SetActive(Data.Level <= 0);

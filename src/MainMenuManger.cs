@@ -12,14 +12,14 @@ public class MainMenuManger : MonoBehaviour
 	{
 		if (GameManager.Instance == null)
 		{ 
-                Scenes.Login.Load(blocking: false, fade: false);
+                Scenes.Login.Load(false, false);
 		}
 		mInstance = this;
 	}
 
 	public void StartGame()
 	{
-            Scenes.Game.Load(blocking: true, fade: true);
+            Scenes.Game.Load(true, true);
 	}
 
 	private void Start()

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public enum Markets { CafeBazzar, GooglePlay }
+public enum Markets { CafeBazzar, GooglePlay, Myket }
 
 public class MarketManager : MonoBehaviour
 {

@@ -70,7 +70,7 @@ public class Setting : MonoBehaviour {
     void Start() {
         // The default language depends on the market; saved settings replace it after the first
         // run.
-        mCurrentLanguage = MarketManager.Instance.CurrentMarket == Market.CafeBazaar ? Language.Farsi : Language.English;
+        mCurrentLanguage = MarketManager.Instance.CurrentMarket == Markets.CafeBazzar ? Language.Fa : Language.En;
         // On the first run the defaults are written and the flag is set; SettingSet is saved by
         // the next PlayerPrefs.Save call.
         if (PlayerPrefs.GetInt("SettingSet") == 0) {

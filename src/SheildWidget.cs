@@ -14,10 +14,10 @@ public class SheildWidget : Widget {
     }
 
     /// <summary>
-    /// Shields are applied each time the GamePlay scene becomes current.
+    /// Shields are applied each time the Game scene becomes current.
     /// </summary>
     private void OnGamePlayStarted(Scenes scens) {
-        if (scens == Scenes.GamePlay)
+        if (scens == Scenes.Game)
             GamePlayManager.Instance.ChangeSheildNumber(SheildNumber(Level));
     }
 

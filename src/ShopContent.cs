@@ -48,13 +48,13 @@ public class ShopContent {
             case ShopContentType.Coin:
                 return Currency.CoinSack(GameManager.Instance.CurrentStage.StageGold * CoinMultiplier).Coins.ToString(); 
             case ShopContentType.CommonBox:
-                return Setting.Instance.CurrentLanguage == Language.English ? type.ToString() : "جعبه معمولی";
+                return Setting.Instance.CurrentLanguage == Language.En ? type.ToString() : "جعبه معمولی";
             case ShopContentType.RareBox:
-                return Setting.Instance.CurrentLanguage == Language.English ? type.ToString() : "جعبه  کم یاب";
+                return Setting.Instance.CurrentLanguage == Language.En ? type.ToString() : "جعبه  کم یاب";
             case ShopContentType.EpicBox:
-                return Setting.Instance.CurrentLanguage == Language.English ? type.ToString() : "جعبه نایاب";
+                return Setting.Instance.CurrentLanguage == Language.En ? type.ToString() : "جعبه نایاب";
             case ShopContentType.LegendryBox:
-                return Setting.Instance.CurrentLanguage == Language.English ? type.ToString() : "جعبه افسانه اي";
+                return Setting.Instance.CurrentLanguage == Language.En ? type.ToString() : "جعبه افسانه اي";
             default:
                 return string.Empty;
         }

@@ -34,7 +34,7 @@ public class TutorialManager : MonoBehaviour,IDataClient
 
     private void OnUpgradeAvailable(Gun gun)
     {
-        if (Scenes.MainMenu.IsActive() && gun.typeOfGun == GunType.MachineGun)
+        if (Scenes.MainMenu.IsActive() && gun.typeOfGun == GunType.MG)
         {
             StartPhase(TutrialPhase.UpgradMG);
         }

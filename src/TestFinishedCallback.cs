@@ -1,0 +1,4 @@
+/// <summary>
+/// Called by a test case when it has finished.
+/// </summary>
+public delegate void TestFinishedCallback();
