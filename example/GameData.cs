@@ -105,9 +105,8 @@ static class GameData
     // ---- Tutorial phases, ordered by TutrialPhase. ----
     public static TutorialPhase[] Tutorials() => new[]
     {
-        Phase(TutrialPhase.Start, false, "Welcome, commander!", "Press PLAY to defend the base."),
         Phase(TutrialPhase.Welcome, false, "Welcome to the base, commander!", "Press PLAY to start your first stage."),
-        Phase(TutrialPhase.Shooting, false, "Drag to aim the main gun.", "It fires while the crosshair is on an enemy."),
+        Phase(TutrialPhase.Shooting, true, "Drag to aim the main gun.", "It fires while the crosshair is on an enemy."),
         Phase(TutrialPhase.GamePlayPerks, true, "Release to open the perks. Tap one to use it."),
         Phase(TutrialPhase.UpgradMG, false, "You have coins for an upgrade!", "Open the Guns page.", "Upgrade the machine gun.",
             "Back to the base.", "Now play!"),

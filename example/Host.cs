@@ -89,6 +89,8 @@ public class Host : IDisposable
             sb.AppendLine($"bad arguments ({e.Message})" + (usage != null ? "; usage: " + usage : ""));
         }
         catch (Exception e) { sb.AppendLine("error: " + Describe(e)); }
+        // The game itself quit (Application.Quit, e.g. OK on the exit dialog): the app ends.
+        if (PlayerLoop.QuitRequested && !HasQuit) { HasQuit = true; sb.AppendLine("the app quit"); }
         Options.Output?.Write(sb.ToString());
         return "> " + line + Environment.NewLine + sb;
     }
@@ -96,7 +98,7 @@ public class Host : IDisposable
     static readonly Dictionary<string, string> Usage = new Dictionary<string, string>
     {
         { "call", "call Type.Method [args]" }, { "wait", "wait SECONDS" }, { "touch", "touch X Y" }, { "drag", "drag X Y" },
-        { "key", "key NAME (a KeyCode, e.g. Escape)" }, { "focus", "focus true|false" },
+        { "key", "key NAME (a KeyCode, e.g. Escape)" }, { "click", "click BUTTON (an active button's name)" }, { "focus", "focus true|false" },
     };
 
     void Run(string line, StringBuilder o)
@@ -124,6 +126,9 @@ public class Host : IDisposable
                 Drag(o, "OnEndDrag", c => c.OnEndDrag());
                 Input.touchCount = 0;
                 break;
+            case "click":
+                Click(args[0], o);
+                break;
             case "key":
                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), args[0], true));
                 PlayerLoop.Frame();
@@ -142,9 +147,18 @@ public class Host : IDisposable
                 o.AppendLine("quit");
                 break;
             default:
-                o.AppendLine($"unknown command '{words[0]}' (call, wait, touch, drag, release, key, focus, show, quit)");
+                o.AppendLine($"unknown command '{words[0]}' (call, click, wait, touch, drag, release, key, focus, show, quit)");
                 break;
         }
+    }
+
+    /// <summary>Presses the active button of that name: its onClick, as wired in the scene; then one frame runs.</summary>
+    static void Click(string name, StringBuilder o)
+    {
+        var b = Object.FindObjectsOfType<Button>().FirstOrDefault(x => x.name == name && x.interactable);
+        if (b != null) b.onClick.Invoke();
+        PlayerLoop.Frame();
+        o.AppendLine(b != null ? "clicked " + name : $"no active button '{name}' in scene {ActiveScene}");
     }
 
     /// <summary>The EventTrigger on the touch area calls GUIControler's handlers; then one frame runs.</summary>
@@ -163,12 +177,15 @@ public class Host : IDisposable
         int dot = args.Length == 0 ? -1 : args[0].LastIndexOf('.');
         if (dot <= 0) { o.AppendLine("usage: call Type.Method [args]"); return; }
         string typeName = args[0].Substring(0, dot), methodName = args[0].Substring(dot + 1);
+        int hash = typeName.IndexOf('#');   // Type#N: the Nth live one, as the button on one of several cards
+        int nth = hash < 0 ? 1 : int.Parse(typeName.Substring(hash + 1), CultureInfo.InvariantCulture);
+        if (hash >= 0) typeName = typeName.Substring(0, hash);
         var type = FindType(typeName);
         if (type == null) { o.AppendLine($"unknown type '{typeName}'"); return; }
         var methods = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
             .Where(m => m.Name == methodName).ToArray();
         if (methods.Length == 0) { o.AppendLine($"{type.Name} has no public method '{methodName}'"); return; }
-        var target = Live(type);
+        var target = hash < 0 ? Live(type) : Object.FindObjectsOfType(type).OfType<Component>().ElementAtOrDefault(nth - 1);
         var given = args.Skip(1).ToArray();
         string why = "";
         foreach (var m in methods.OrderBy(m => m.GetParameters().Length))

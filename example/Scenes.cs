@@ -82,7 +82,12 @@ class SceneBuilder
 
         // TutorialManager keeps itself (DontDestroyOnLoad); its live Tutorial panel is its child.
         var tutorialRoot = Root("TutorialManager");
-        var tutorial = Make<Tutorial>("Tutorial", tutorialRoot.transform);
+        var tutorial = Make<Tutorial>("Tutorial", tutorialRoot.transform, t =>
+        {
+            // Its buttons: the full-screen skip overlay, and the highlight over the step's target.
+            Add<Button>(t.SkipOverLay, b => b.onClick.AddListener(t.On_Click));
+            Make<Button>("HighLight", t, b => b.onClick.AddListener(t.HighLight_OnClick));
+        });
         tutorial.gameObject.SetActive(false);
         var tutorials = Add<TutorialManager>(tutorialRoot, t => { t.TutorialPrefab = tutorial; t.TutorialPhasesData = GameData.Tutorials(); });
 
@@ -116,6 +121,12 @@ class SceneBuilder
             u.AlertPrefab = alert;
             u.SettingWindow = Window<UIWindow>("SettingWindow", u);
             u.RateWindow = Window<UIRateWindow>("RateWindow", u);
+            // The settings window's buttons: the language and credit windows sit in it.
+            var language = Window<UILanguageSelect>("LanguageWindow", u.SettingWindow);
+            var credits = Window<UICreditWindow>("CreditWindow", u.SettingWindow);
+            Make<Button>("LanguageButton", u.SettingWindow, b => b.onClick.AddListener(language.OpenWindow));
+            Make<Button>("CreditsButton", u.SettingWindow, b => b.onClick.AddListener(credits.OpenWindow));
+            Make<Button>("RateButton", u.SettingWindow, b => b.onClick.AddListener(u.RateWindow.Open));
         });
     }
 
@@ -133,7 +144,9 @@ class SceneBuilder
         Make<LootBoxManager>("LootBoxManager", root.transform, m =>
         {
             var types = (lootBoxType[])Enum.GetValues(typeof(lootBoxType));
-            m.Boxes = types.Select(t => Make<LootBox>(t + "Box", m)).ToArray();
+            // The card shown over the open box (hidden until a tap on the box shows it).
+            var card = Window<UILootBoxCard>("LootCard", m.LootCamera.transform);
+            m.Boxes = types.Select(t => Make<LootBox>(t + "Box", m, b => b.LootCard = card)).ToArray();
             m.Icon = types.Select(t => Sprite(t + "BoxIcon")).ToArray();
         });
 
@@ -163,16 +176,22 @@ class SceneBuilder
         {
             w.GiftPrefab = Prefab<MUIDailyGift>("GiftCell");
             w.ParentTransform = Grid("GiftCells", w);
+            // The countdown texts sit in TimerObject, shown only while no gift can be claimed.
+            w.EnTimer.transform.SetParent(w.TimerObject.transform, false);
+            w.FaTimer.transform.SetParent(w.TimerObject.transform, false);
         });
-        Window<UILanguageSelect>("LanguageWindow", windows.transform);
-        Window<UICreditWindow>("CreditWindow", windows.transform);
         ui.BigReward = Make<UIBigReward>("BigReward", windows.transform, b => Hidden(b.GetComponent<CanvasGroup>()));
 
         // Home: play, gifts, earned boxes.
         var home = pages[Panels.Home];
         ui.PlayButton.transform.SetParent(home, false);
         Make<LanguageText>("PlayLabel", ui.PlayButton, l => { l.EnText = "PLAY"; l.FaText = "بازی"; });
-        Make<MUIGiftManager>("Gifts", home);
+        // The free gift's label, icon and count sit on its button.
+        Make<MUIGiftManager>("Gifts", home, g =>
+        {
+            foreach (var part in new Component[] { g.ButtonText, g.RewardType, g.CountText })
+                part.transform.SetParent(g.Button.transform, false);
+        });
         ui.ProgressBar = Make<MUILootBoxReward>("EarnedBoxes", home, r => r.UnClaimedNumberText.name = "Unclaimed");
 
         // Guns.
@@ -198,7 +217,12 @@ class SceneBuilder
             s.CoinsParent = Go("CoinPacks", s).transform;
             s.BoxesParent = Go("BoxPacks", s).transform;
         });
-        Make<MUIShopVideo>("ShopVideo", pages[Panels.Shop], v => v.TimerText.name = "VideoTimer");
+        // The cooldown text sits in TimerLayout, shown only while waiting for the next video.
+        Make<MUIShopVideo>("ShopVideo", pages[Panels.Shop], v =>
+        {
+            v.TimerText.name = "VideoTimer";
+            v.TimerText.transform.SetParent(v.TimerLayout.transform, false);
+        });
 
         // Gadgets: widget cards and the deck.
         Make<MUICardWindow>("CardWindow", pages[Panels.Gadgets], w =>
@@ -225,7 +249,10 @@ class SceneBuilder
             e.SpawnPoints = new[] { -25, 0, 25 }.Select(x => Point("Spawn", e, x, 0, 150)).ToArray();
             e.BossSpawnPoint = Point("BossSpawn", e, 0, 0, 160);
             e.RunAwayPoints = new[] { -80, 80 }.Select(x => Point("RunAway", e, x, 0, 150)).ToArray();
-            e.AttackZone = new[] { 40, 25, 5 };
+            // z of the far zone (rockets open fire), the near zone (gunners' stop, the boss's target)
+            // and the base line (runners and bombers): gunners stop AttackZone[1]+10 and rocketeers
+            // AttackZone[1]+20 short of the base line, so both stop inside their firing range.
+            e.AttackZone = new[] { 45, 20, -5 };
             e.ZoneObject = new[] { Go("Zone0", e, false), Go("Zone1", e, false) };
         });
         Make<EnemyPool>("EnemyPool", root.transform);
@@ -269,6 +296,7 @@ class SceneBuilder
                 w.CoinText = Counter("RewardCoins", w, CurrencyType.Coin);
                 w.GearText = Counter("RewardStars", w, CurrencyType.Gem);
                 w.ExplainText.name = "Result";
+                Make<LanguageText>("VideoLabel", w.VideoButton.transform, l => { l.EnText = "WATCH VIDEO: x2 COINS"; l.FaText = "ویدیو: سکه دو برابر"; });
             });
             g.EnemyPointer = Make<GUIEnemyIndicatorManager>("Indicators", g, m => m.PointerPrefab =
                 Prefab<GUIEnemyIndicator>("Indicator", i => i.DamageTextPrefab = Prefab<GUIDamageText>("DamageText")));

@@ -46,6 +46,9 @@ public class AdManager : MonoBehaviour
         Loading.Instance.Show();
         mRewardedVideoCallBack = callback;
         mLastShowId = name;
+        // The type is marked unavailable by any show, so PrepareAdd must be called again (the
+        // reward callback may do so) before the next one.
+        ChangeAvailable(name, false);
         switch (mAdProvider)
         {
             case AdProviders.YouAppi:
@@ -57,9 +60,6 @@ public class AdManager : MonoBehaviour
                 ShowCallBack(new VideoAdInfo(AdProviders.Dummy, true, true));
                 break;
         }
-        // The type is marked unavailable after any show, so PrepareAdd must be called again before
-        // the next one.
-        ChangeAvailable(name, false);
     }
 
 

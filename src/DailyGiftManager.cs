@@ -43,7 +43,7 @@ public class DailyGiftManager : MonoBehaviour, IDataClient
 
     private void GameStart()
     {
-        DailyGiftAvalable(false);
+        DailyGiftAvalable(mCurrentGift != null);
     }
 
     private void DailyGiftAvalable(Boolean availabel)
@@ -56,7 +56,7 @@ public class DailyGiftManager : MonoBehaviour, IDataClient
 
     /// <summary>
     /// Rewards the current gift, marks it claimed and records today as the last claim so Startup
-    /// can work out the next day.
+    /// can work out the next day; no gift is current again until then.
     /// </summary>
     public void Claim(Vector3 pos)
     {
@@ -104,6 +104,7 @@ public class DailyGiftManager : MonoBehaviour, IDataClient
         {
             OnDailyGiftClaimed(mCurrentGift);
         }
+        mCurrentGift = null;
     }
 
     #endregion
@@ -151,6 +152,16 @@ public class DailyGiftManager : MonoBehaviour, IDataClient
         {
             mCurrentDay = MCollectedGifts;
         }
+
+        // Earlier days are claimed and the current one selected; a day claimed today stays claimed
+        // and leaves no current gift, so nothing is offered until tomorrow.
+        Boolean claimedToday = mCurrentDay == MCollectedGifts;
+        for (Int32 i = 0; i < Gifts.Length; i++)
+        {
+            Gifts[i].SetData(i < mCurrentDay - 1 || (claimedToday && i == mCurrentDay - 1) ? GiftState.Claimed
+                : i == mCurrentDay - 1 ? GiftState.Selected : GiftState.Waiting, i + 1);
+        }
+        mCurrentGift = claimedToday ? null : Gifts[mCurrentDay - 1];
     }
     #endregion
 }

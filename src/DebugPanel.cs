@@ -144,8 +144,9 @@ public class DebugPanel : MonoBehaviour
         if (GamePlayManager.Instance != null)
         {
             GUIEffectManager.ShowCaracter((IncomingType)UnityEngine.Random.Range(0, 3));
-            // Deals a tenth of HQ health to the base, e.g. 1000 health takes 100 damage.
-            GamePlayManager.BaseGetDamage(GameManager.Instance.HQHealth / 10, true);
+            // Deals a tenth of HQ health to the base as a normal (non-boss) hit, e.g. 1000 health
+            // takes 100 damage; a shield absorbs it.
+            GamePlayManager.BaseGetDamage(GameManager.Instance.HQHealth / 10, false);
         }
     }
 

@@ -106,7 +106,8 @@ public enum GameState
 /// </summary>
 public enum GiftState
 {
-    Claimed, Selected
+    // Waiting: a later day of the streak, neither claimed nor yet on offer.
+    Claimed, Selected, Waiting
 }
 
 public enum GiftType
@@ -236,7 +237,7 @@ public enum TerrainType
 /// </summary>
 public enum TutrialPhase
 {
-    Start, Welcome, Shooting, GamePlayPerks, UpgradMG
+    Welcome, Shooting, GamePlayPerks, UpgradMG
 }
 
 /// <summary>

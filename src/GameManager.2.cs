@@ -300,16 +300,16 @@ public class GamePlayManager : MonoBehaviour
 
     public void AddCoin(Number amount, Vector3 position)
     {
-        // Positional coins only drop a visual item; nothing is added to the reward total here.
+        // Positional coins only drop a visual item, worth the gold boost of the moment; nothing is
+        // added to the reward total here.
         if (mGameState == GameState.Play || mGameState == GameState.ShowPerks || mGameState == GameState.Start)
             mGameReward.AddCoin((GoldBoost * amount),position);
     }
 
     public void AddCoin(Number amount)
     {
-        mGameReward.AddCoin((GoldBoost * amount));
-        // The last-coin value subtracts the unboosted amount, so with a gold boost it differs from
-        // the real previous total.
+        // A landed drop is added as it is: its gold boost was applied when it dropped.
+        mGameReward.AddCoin(amount);
         OnGameCoinChanged?.Invoke(mGameReward.Coin, mGameReward.Coin - amount);
     }
 

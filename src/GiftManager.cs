@@ -24,6 +24,8 @@ public class GiftManager : MonoBehaviour
 
     void CreateGift()
     {
+        // A gift is picked afresh on every scene change, so a claimed one is not offered again.
+        mCurrentGift = null;
         // No gift is offered before stage 4.
         if (Player.Instance.StageNumber < 4)
             return;
@@ -39,11 +41,11 @@ public class GiftManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns false unconditionally, so callers never see a gift reported.
+    /// True when CreateGift picked a gift on the last scene change.
     /// </summary>
     public bool CheckForGift()
     {
-        return false;
+        return mCurrentGift != null;
     }
 
         public static void CliamGift(GiftType gift,int gemAmount)
@@ -111,8 +113,9 @@ public class Gift
     {
         switch (type)
         {
-            // Video gifts are not granted here.
+            // A video gift is rewarded once its FreeGem ad has been watched.
             case GiftType.VideoGift:
+                AdManager.ShowAdd(RewardAddType.FreeGem, () => Reward(pos));
                 break;
             case GiftType.InstaElrobexGift:
                 Application.OpenURL("https://www.instagram.com/examplestudio/");

@@ -58,8 +58,11 @@ public class LevelUpManager : MonoBehaviour {
                      Level = calculatedLevel;
 
                     if (!Initialize)
+                    {
+                        AvailableLootBoxManager.Instance.AddLootBox(NextLootBox(i - 1));
                         if (OnLevelUp != null)
                             OnLevelUp(this.NextReward( i -1 ));
+                    }
                 }
                 break;
             }

@@ -13,6 +13,7 @@ public class LootBox : MonoBehaviour
 {
     public lootBoxInfo mLootBoxInfo;
     public GameObject Effect;
+    public UILootBoxCard LootCard;
     private Animator mAnimator;
     List<SelectedCard> mSelectedCards = new List<SelectedCard>();
 
@@ -73,7 +74,7 @@ public class LootBox : MonoBehaviour
             CradAmount = mLootBoxInfo.NumberOfCardPerPick
         });
 
-        for (int i = 0; i < mLootBoxInfo.NumberOfPicks - mLootBoxInfo.NumberOfCardPerPick; i++)
+        for (int i = 0; i < mLootBoxInfo.NumberOfPicks - 1; i++)
         {
             SelectedCard card = CardPicker.Instance.PickCard(mLootBoxInfo);
             if (mSelectedCards.Exists( x => x.type == card.type ))
@@ -95,6 +96,22 @@ public class LootBox : MonoBehaviour
 
         StartCoroutine(Collecting());
         return card;
+    }
+
+    /// <summary>
+    /// A tap on the open box collects and shows its next card; the tap after the last card closes
+    /// the box and the loot view.
+    /// </summary>
+    public void OnClick()
+    {
+        if (RemainingCards > 0)
+        {
+            LootCard.Show(Collect());
+            return;
+        }
+        LootCard.DontShow();
+        Close();
+        LootBoxManager.Instance.LootVeiwed();
     }
 
     IEnumerator Collecting()

@@ -19,10 +19,11 @@ public class MUIGiftManager : MonoBehaviour
     // Use this for initialization
     void Start() {
         DailyGiftManager.OnDailyGiftAvailabale += OnDailyAvalabale;
-        // Hidden by default; nothing in this class shows it again after a gift is found.
+        // Hidden by default; shown only when a gift was found.
         Button.SetActive(false);
         if (GiftManager.Instance.CheckForGift())
         {
+            Button.SetActive(true);
             CurrentGift =  GiftManager.Instance.CurrentGift;
             RewardType.sprite = CurrentGift.Icon;
             CountText.text = CurrentGift.Amount.ToString();

@@ -52,6 +52,7 @@ public class ShopData : MonoBehaviour, IDataClient {
     public void ClaimAdReward() {
         mAdShown++;
         mLastTimeUse = DateTime.Now;
+        mlastTimeClaimed = mLastTimeUse;
 
         Player.AddGem(Currency.GemSack(GemAmountForVideo), transform.position);
         OnShopVideoClaimed?.Invoke(GemAmountForVideo);
@@ -78,9 +79,7 @@ public class ShopData : MonoBehaviour, IDataClient {
 
         }
         else {
-            // Once over the daily limit, the claim time is set to now, so the count resets on the
-            // next day.
-            mlastTimeClaimed = DateTime.Now;
+            // Over the daily limit until the count resets on a later day than the last claim.
             mAdState = ShopAdState.Unavailable;
         }
         return AdState;
@@ -102,7 +101,7 @@ public class ShopData : MonoBehaviour, IDataClient {
     }
 
     /// <summary>
-    /// Resets the daily ad count when the calendar day has changed since the last recorded time.
+    /// Resets the daily ad count when the calendar day has changed since the last claim.
     /// </summary>
     void IDataClient.Startup() {
         if ((DateTime.Now.Date - mlastTimeClaimed.Date).TotalDays >= 1)

@@ -8,7 +8,7 @@ public class TutorialsAction : MonoBehaviour
     /// </summary>
     public static System.Action ReturnMyAction(TutrialPhase phase, int stap)
     {
-        if (phase == TutrialPhase.Start && stap == 1)
+        if (phase == TutrialPhase.Welcome && stap == 1)
         {
             return new System.Action(() => 
             {

@@ -6,6 +6,12 @@ using System.IO;
 /// </summary>
 public sealed class TestHost : IDisposable
 {
+    /// <summary>
+    /// A new player's first stage: its Shooting tutorial pauses the game until clicked through.
+    /// </summary>
+    public static readonly string[] StartStageOne =
+        { "call MUIManager.Start_OnClick", "wait 2", "click SkipOverLay", "wait 1.5", "click SkipOverLay" };
+
     public readonly Host Host;
     public readonly string DataPath;
 

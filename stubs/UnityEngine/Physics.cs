@@ -169,8 +169,8 @@ namespace UnityEngine
         internal static void Clear() { sTouching.Clear(); }
     }
 
-    /// <summary>A camera at its transform position looking along +Z (rotation ignored). The screen centre is straight
-    /// ahead; a screen offset of dx pixels at depth d is a world offset of dx * d / 100.</summary>
+    /// <summary>A camera at its transform position looking along its forward (its rotation turns the view). The screen
+    /// centre is straight ahead; a screen offset of dx pixels at depth d is a world offset of dx * d / 100.</summary>
     public class Camera : Behaviour
     {
         const float PixelsPerUnit = 100f;
@@ -187,20 +187,19 @@ namespace UnityEngine
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
-            Vector3 c = transform.position;
-            float depth = position.z - c.z, d = Math.Abs(depth) < 1e-6f ? 1e-6f : depth;
-            return new Vector3(Screen.width / 2f + (position.x - c.x) * PixelsPerUnit / d, Screen.height / 2f + (position.y - c.y) * PixelsPerUnit / d, depth);
+            Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float depth = p.z, d = Math.Abs(depth) < 1e-6f ? 1e-6f : depth;
+            return new Vector3(Screen.width / 2f + p.x * PixelsPerUnit / d, Screen.height / 2f + p.y * PixelsPerUnit / d, depth);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            Vector3 c = transform.position;
             float d = position.z;
-            return new Vector3(c.x + (position.x - Screen.width / 2f) * d / PixelsPerUnit, c.y + (position.y - Screen.height / 2f) * d / PixelsPerUnit, c.z + d);
+            return transform.position + transform.rotation * new Vector3((position.x - Screen.width / 2f) * d / PixelsPerUnit, (position.y - Screen.height / 2f) * d / PixelsPerUnit, d);
         }
 
         public Ray ScreenPointToRay(Vector3 position) => new Ray(transform.position,
-            new Vector3((position.x - Screen.width / 2f) / PixelsPerUnit, (position.y - Screen.height / 2f) / PixelsPerUnit, 1f));
+            transform.rotation * new Vector3((position.x - Screen.width / 2f) / PixelsPerUnit, (position.y - Screen.height / 2f) / PixelsPerUnit, 1f));
     }
 }
 

@@ -1,0 +1,121 @@
+using UnityEngine;
+using Xunit;
+
+public class UpgradeAndCardTests
+{
+    /// <summary>The wallet is static and outlives a host: empty it, then give exactly this many coins and gems.</summary>
+    static void SetWallet(int coins, int gems)
+    {
+        Player.Pay(Currency.CoinSack(Player.Coins.Coins));
+        Player.Pay(Currency.GemSack(Player.Gems.Gems));
+        Player.AddCredit(Currency.CoinSack(coins));
+        Player.AddCredit(Currency.GemSack(gems));
+    }
+
+    /// <summary>The deck slot at that place in the Gadgets panel's slot row.</summary>
+    static MUIDeckSlot Slot(int index) =>
+        Object.FindObjectOfType<MUIDeckManager>().ContentsParrent.GetChild(index).GetComponent<MUIDeckSlot>();
+
+    static MUIGunCard MainGunCard() => MUIGunPanel.Instance.ContentParrent.GetChild(0).GetComponent<MUIGunCard>();
+
+    [Fact]
+    public void AnUpgradePaysAndLevelsTheGun()
+    {
+        using (var game = new TestHost())
+        {
+            SetWallet(100, 0);
+            var gun = GunManager.Instance.MainGun;
+            double cost = gun.BasicData.CostForUpgrade().Coins;
+            MainGunCard().Button_OnClick();
+
+            Assert.Equal(2, gun.BasicData.Level);
+            Assert.Equal(100 - cost, (double)Player.Coins.Coins);
+            Assert.Contains("LevelText: LVL 2", game.Run("show"));
+        }
+    }
+
+    [Fact]
+    public void TooFewCoinsForAnUpgradeOrAPerkChangeNothing()
+    {
+        using (var game = new TestHost())
+        {
+            SetWallet(0, 0);
+            var gun = GunManager.Instance.MainGun;
+            var perk = PerkManager.Perks[0];
+            MainGunCard().Button_OnClick();
+            string shown = game.Run("call MUIPerkButton.UpgardBuy_Onclick", "show");
+
+            Assert.Contains("AlertText: Not Enough Coins", shown);
+            Assert.Equal(1, gun.BasicData.Level);
+            Assert.Equal(1, perk.Level);
+        }
+    }
+
+    [Fact]
+    public void ALevelUpAddsItsLootBoxAndTheGems()
+    {
+        using (var game = new TestHost())
+        {
+            SetWallet(0, 15);
+            int level = LevelUpManager.Level;   // static: a level reached in an earlier host stays
+            Player.AddStars(LevelUpManager.NextLevelStars - LevelUpManager.RemainingStars);
+            game.Run("wait 3");   // the gem drop lands
+
+            Assert.Equal(level + 1, LevelUpManager.Level);
+            Assert.Equal(15 + 5 + level, Player.Gems.Gems);
+            var box = Object.FindObjectOfType<LevelUpManager>().NextLootBox(level + 1);
+            Assert.Equal(new[] { box }, AvailableLootBoxManager.Instance.UnClaimedLootBox);
+            Assert.Contains("Unclaimed: 1", game.Run("show"));
+
+            game.Run("call MUILootBoxReward.OnClick");
+            Assert.Empty(AvailableLootBoxManager.Instance.UnClaimedLootBox);
+            Assert.True(LootBoxManager.Instance.Boxes[(int)box].gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void ARareBoxsCardsReachWidgetManagerAndLevelAWidget()
+    {
+        using (var game = new TestHost())
+        {
+            LootBoxManager.Instance.CreateNew(lootBoxType.Rare);
+            var box = LootBoxManager.Instance.Boxes[(int)lootBoxType.Rare];
+            int cards = 0;
+            while (box.RemainingCards > 0)
+            {
+                game.Run("call LootBox.OnClick");
+                cards += int.Parse(box.LootCard.CardNumber.text.Substring(1));
+            }
+            game.Run("call LootBox.OnClick");   // the tap after the last card closes the box
+
+            // The fixed AllDamage card and two picks, two cards each.
+            Assert.Equal(6, cards);
+            Assert.Equal(2, WidgetManager.GetWidgetData(WidgetType.AllDamage).Level);
+            Assert.False(box.gameObject.activeSelf);
+            Assert.False(box.LootCard.gameObject.activeSelf);
+            Assert.False(LootBoxManager.Instance.LootCamera.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void ADeckSlotUnlockPaysGemsAndTooFewGemsLeaveTheNextLocked()
+    {
+        using (var game = new TestHost())
+        {
+            SetWallet(0, 15);
+            var decks = DeckManager.Instance.Decks;
+            Slot(3).Deck_OnClick();   // the first paid slot: 10 gems
+            game.Run("call UIDialogBox.Ok_OnClick");
+
+            Assert.False(decks[3].Lock);
+            Assert.Equal(5, Player.Gems.Gems);
+
+            Slot(4).Deck_OnClick();   // 20 gems
+            string shown = game.Run("call UIDialogBox.Ok_OnClick", "show");
+
+            Assert.Contains("AlertText: Not Enough Gem", shown);
+            Assert.True(decks[4].Lock);
+            Assert.Equal(5, Player.Gems.Gems);
+        }
+    }
+}
