@@ -23,8 +23,10 @@ public class MUICardInfoWindow : UIWindow
     public GameObject EnLayout;
     public GameObject FaLayout;
     public Image[] Icons;
+    private WidgetData mCard;
 
     public void OpenInfoWindow(WidgetData card) {
+        mCard = card;
         var language = Setting.Instance.CurrentLanguage;
         EnLayout.SetActive(language == Language.En);
         FaLayout.SetActive(language == Language.Fa);
@@ -50,7 +52,11 @@ public class MUICardInfoWindow : UIWindow
         OpenWindow();
     }
 
+    /// <summary>
+    /// Places the shown card in the deck by hand, so a full deck or a card already held is told.
+    /// </summary>
     public void Use_Onclick() {
+        DeckManager.Instance.SetCardToDeck(mCard, false);
         CloseWindow();
     }
 }

@@ -108,6 +108,8 @@ public class UIBigReward : MonoBehaviour
 
     private void OnLevelUp(Currency type)
     {
+        // A level-up brings a loot box, so its pop-up waits to be clicked, which claims the box.
+        mLootBoxAvailable = true;
         ShowReward(0, type.Gems, RewardShowingManager.Instance.GemImage, true);
     }
 

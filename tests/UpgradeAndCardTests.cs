@@ -59,15 +59,17 @@ public class UpgradeAndCardTests
             SetWallet(0, 15);
             int level = LevelUpManager.Level;   // static: a level reached in an earlier host stays
             Player.AddStars(LevelUpManager.NextLevelStars - LevelUpManager.RemainingStars);
-            game.Run("wait 3");   // the gem drop lands
+            game.Run("wait 5");   // the gem drop lands; the pop-up waits for its box to be claimed
 
             Assert.Equal(level + 1, LevelUpManager.Level);
             Assert.Equal(15 + 5 + level, Player.Gems.Gems);
             var box = Object.FindObjectOfType<LevelUpManager>().NextLootBox(level + 1);
             Assert.Equal(new[] { box }, AvailableLootBoxManager.Instance.UnClaimedLootBox);
-            Assert.Contains("Unclaimed: 1", game.Run("show"));
+            string shown = game.Run("show");
+            Assert.Contains("Unclaimed: 1", shown);
+            Assert.Contains("You Reached Level " + (level + 1), shown);
 
-            game.Run("call MUILootBoxReward.OnClick");
+            game.Run("call UIBigReward.Reward_OnClick");
             Assert.Empty(AvailableLootBoxManager.Instance.UnClaimedLootBox);
             Assert.True(LootBoxManager.Instance.Boxes[(int)box].gameObject.activeSelf);
         }
@@ -116,6 +118,27 @@ public class UpgradeAndCardTests
             Assert.Contains("AlertText: Not Enough Gem", shown);
             Assert.True(decks[4].Lock);
             Assert.Equal(5, Player.Gems.Gems);
+        }
+    }
+
+    [Fact]
+    public void UsingACardFromItsInfoTellsWhenItIsHeldOrTheDeckIsFull()
+    {
+        using (var game = new TestHost())
+        {
+            // New cards fill the two free slots beside the starting card; the third waits.
+            game.Run("call WidgetManager.AddCardToWidget Health 1 false", "call WidgetManager.AddCardToWidget CoinMultiplier 1 false",
+                "call WidgetManager.AddCardToWidget Sheild 1 false");
+            var info = MUICardWindow.Instance.CardInfo;
+
+            info.OpenInfoWindow(WidgetManager.GetWidgetData(WidgetType.Health));
+            info.Use_Onclick();
+            Assert.Contains("AlertText: Card Is Already In Deck", game.Run("show"));
+
+            info.OpenInfoWindow(WidgetManager.GetWidgetData(WidgetType.Sheild));
+            info.Use_Onclick();
+            Assert.Contains("AlertText: Your Deck Is Full!", game.Run("show"));
+            Assert.DoesNotContain(DeckManager.Instance.Decks, d => d.Card == WidgetManager.GetWidgetData(WidgetType.Sheild));
         }
     }
 }
