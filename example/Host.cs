@@ -95,6 +95,8 @@ public class Host : IDisposable
         return "> " + line + Environment.NewLine + sb;
     }
 
+    public const string Commands = "call, click, wait, touch, drag, release, key, focus, show, quit";
+
     static readonly Dictionary<string, string> Usage = new Dictionary<string, string>
     {
         { "call", "call Type.Method [args]" }, { "wait", "wait SECONDS" }, { "touch", "touch X Y" }, { "drag", "drag X Y" },
@@ -147,7 +149,7 @@ public class Host : IDisposable
                 o.AppendLine("quit");
                 break;
             default:
-                o.AppendLine($"unknown command '{words[0]}' (call, click, wait, touch, drag, release, key, focus, show, quit)");
+                o.AppendLine($"unknown command '{words[0]}' ({Commands})");
                 break;
         }
     }

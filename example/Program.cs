@@ -34,7 +34,7 @@ static class Program
 
         using var host = new Host(options);
         host.Boot();
-        Console.WriteLine($"[host] booted: scene {Host.ActiveScene}; type commands (call, click, wait, touch, drag, release, key, focus, show, quit)");
+        Console.WriteLine($"[host] booted: scene {Host.ActiveScene}; type commands ({Host.Commands})");
         string line;
         while (!host.HasQuit && (line = Console.ReadLine()) != null)
             host.Execute(line);

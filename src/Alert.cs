@@ -32,7 +32,6 @@ public static class Alert
             }
         }
 
-        var manager = UIManager.Instance;
-        return Object.Instantiate(manager.AlertPrefab, manager.AlertParent != null ? manager.AlertParent : manager.transform);
+        return Object.Instantiate(UIManager.Instance.AlertPrefab, UIManager.Instance.transform);
     }
 }

@@ -390,10 +390,14 @@ public class Enemy : MonoBehaviour
             ChangeShootingState(false);
         }
     }
+    /// <summary>
+    /// Armour 3 gives 10 + 2 * 15 = 40.
+    /// </summary>
+    public Number BaseDamage { get { return 10 + ((int)ArmorType - 1) * 15; } }
+
     void AttackToBase()
     {
-        // Armour 3 gives 10 + 2 * 15 = 40.
-        Number Damage = 10 + ((int)ArmorType - 1) * 15;
+        Number Damage = BaseDamage;
         if (AttackType == EnemyAttackType.Demolotion)
         {
             // Demolition enters Died first, which unregisters the enemy before the base takes

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// A shooter enemy's weapon. Enemy calls Shoot every frame while it is in range, so the first call
-/// starts a volley that fires one bullet every ShootInterval seconds until StopShooting.
+/// starts a volley that fires one bullet every ShootInterval seconds until StopShooting; a bullet
+/// hits as hard as the enemy reaching the base.
 /// </summary>
 public class EnemyGun : MonoBehaviour
 {
@@ -53,18 +54,9 @@ public class EnemyGun : MonoBehaviour
             // Like the enemy itself, the gun is still outside Play and ShowPerks.
             if (GamePlayManager.Instance.CurrentGameState == GameState.Play || GamePlayManager.Instance.CurrentGameState == GameState.ShowPerks)
             {
-                EnemyManager.Instance.CreatNewEnemyBullet(BulletPrefab, Damage(), Muzzle != null ? Muzzle : transform);
+                EnemyManager.Instance.CreatNewEnemyBullet(BulletPrefab, mEnemy.BaseDamage, Muzzle != null ? Muzzle : transform);
             }
             yield return new WaitForSeconds(ShootInterval);
         }
-    }
-
-    /// <summary>
-    /// One bullet hits as hard as an enemy reaching the base: 10 plus 15 per armour step above 1,
-    /// so armour 3 gives 40.
-    /// </summary>
-    private Number Damage()
-    {
-        return 10 + ((int)mEnemy.ArmorType - 1) * 15;
     }
 }

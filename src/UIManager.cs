@@ -13,11 +13,9 @@ public class UIManager : MonoBehaviour
     public UIRateWindow RateWindow;
 
     /// <summary>
-    /// Alert pulls new alerts from this prefab and puts them under AlertParent, or under this
-    /// object when no parent is set.
+    /// Alert pulls new alerts from this prefab and puts them under this object.
     /// </summary>
     public UIAlert AlertPrefab;
-    public Transform AlertParent;
 
     public static UIManager Instance { get { return mInstance; } }
 

@@ -44,12 +44,6 @@ public class WidgetManager : MonoBehaviour, IDataClient
     public void AddCardToWidget(WidgetType type, int amount, bool initialize)
     {
         var data = GetWidgetData(type);
-        if (data == null)
-        {
-            Log.e("[WidgetManager] No widget data for " + type);
-            return;
-        }
-
         data.AddCards(amount);
         OnWidgetDataChanged?.Invoke(data, initialize);
     }

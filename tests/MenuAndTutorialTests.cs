@@ -85,7 +85,7 @@ public class MenuAndTutorialTests
     {
         string data;
         // The wallet outlives hosts: this new player starts with no coins, so no MG upgrade steps.
-        Player.Coins.Take(Player.Coins.Clone());
+        TestHost.SetCoins(0);
         using (var game = new TestHost())
         {
             data = game.DataPath;

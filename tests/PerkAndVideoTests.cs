@@ -21,12 +21,6 @@ public class PerkAndVideoTests
     static GUIPerkButton Button(string name) =>
         UnityEngine.Object.FindObjectsOfType<GUIPerkButton>().First(b => b.name == name);
 
-    static void SetGems(int amount)
-    {
-        Player.Pay(Player.Gems);
-        Player.AddCredit(Currency.GemSack(amount));
-    }
-
     [Fact]
     public void APerkUsedThroughItsButtonBoostsUntilItsStopwatchRunsOut()
     {
@@ -58,7 +52,7 @@ public class PerkAndVideoTests
         {
             OpenPerksAtStage4(game);
             Button("AtomeBombButton").OnClick();   // 3 of 5 energy: a refill costs 2 gems a point, 6
-            SetGems(5);
+            TestHost.SetGems(5);
 
             string shown = game.Run("call GUIPauseWindow.Refill_OnClick", "show");
 
@@ -66,7 +60,7 @@ public class PerkAndVideoTests
             Assert.Equal(2, EnergyManager.Instance.CurrentEnergy);
             Assert.Equal(5, Player.Gems.Gems);
 
-            SetGems(10);
+            TestHost.SetGems(10);
             game.Run("call GUIPauseWindow.Refill_OnClick");
 
             Assert.Equal(5, EnergyManager.Instance.CurrentEnergy);

@@ -7,19 +7,12 @@ public class ShopTests
     static MUIShopCard Card(System.Func<MUIShopWindow, Transform> row, int index) =>
         row(Object.FindObjectOfType<MUIShopWindow>()).GetChild(index).GetComponent<MUIShopCard>();
 
-    /// <summary>The wallet is static and outlives a host: empty it, then give exactly this many gems.</summary>
-    static void SetGems(int amount)
-    {
-        Player.Pay(Currency.GemSack(Player.Gems.Gems));
-        Player.AddCredit(Currency.GemSack(amount));
-    }
-
     [Fact]
     public void AnUnpaidGemPackEndsFailedWithTheAlertAndNoGems()
     {
         using (var game = new TestHost())
         {
-            SetGems(15);
+            TestHost.SetGems(15);
             Card(w => w.GemsParent, 0).Buy_OnClick();
             Assert.True(Loading.Instance.Actived);
             string shown = game.Run("focus false", "focus true", "wait 6", "show");
@@ -35,7 +28,7 @@ public class ShopTests
     {
         using (var game = new TestHost())
         {
-            SetGems(15);
+            TestHost.SetGems(15);
             int shown = 0;
             RewardShowingManager.OnRewardShowCallBack += (image, number, amount) => shown = amount;
             Object.FindObjectOfType<Sdkbox.IAP>().AnswerPaid = true;
@@ -53,8 +46,8 @@ public class ShopTests
     {
         using (var game = new TestHost())
         {
-            SetGems(15);
-            Player.Pay(Currency.CoinSack(Player.Coins.Coins));
+            TestHost.SetGems(15);
+            TestHost.SetCoins(0);
             var card = Card(w => w.CoinsParent, 0);   // 10 gems for 10 x the stage's gold
             Assert.Equal("10", card.CostText.text);
             card.Buy_OnClick();
@@ -69,7 +62,7 @@ public class ShopTests
     {
         using (var game = new TestHost())
         {
-            SetGems(15);
+            TestHost.SetGems(15);
             bool opened = false;
             LootBoxManager.OnLootBoxOpend += box => opened = true;
             Card(w => w.BoxesParent, 0).Buy_OnClick();   // a common box: 20 gems

@@ -12,6 +12,21 @@ public sealed class TestHost : IDisposable
     public static readonly string[] StartStageOne =
         { "call MUIManager.Start_OnClick", "wait 2", "click SkipOverLay", "wait 1.5", "click SkipOverLay" };
 
+    /// <summary>
+    /// The wallet is static and outlives a host: these empty it, then give exactly this many.
+    /// </summary>
+    public static void SetCoins(int coins)
+    {
+        Player.Pay(Currency.CoinSack(Player.Coins.Coins));
+        Player.AddCredit(Currency.CoinSack(coins));
+    }
+
+    public static void SetGems(int gems)
+    {
+        Player.Pay(Currency.GemSack(Player.Gems.Gems));
+        Player.AddCredit(Currency.GemSack(gems));
+    }
+
     public readonly Host Host;
     public readonly string DataPath;
 

@@ -3,15 +3,6 @@ using Xunit;
 
 public class UpgradeAndCardTests
 {
-    /// <summary>The wallet is static and outlives a host: empty it, then give exactly this many coins and gems.</summary>
-    static void SetWallet(int coins, int gems)
-    {
-        Player.Pay(Currency.CoinSack(Player.Coins.Coins));
-        Player.Pay(Currency.GemSack(Player.Gems.Gems));
-        Player.AddCredit(Currency.CoinSack(coins));
-        Player.AddCredit(Currency.GemSack(gems));
-    }
-
     /// <summary>The deck slot at that place in the Gadgets panel's slot row.</summary>
     static MUIDeckSlot Slot(int index) =>
         Object.FindObjectOfType<MUIDeckManager>().ContentsParrent.GetChild(index).GetComponent<MUIDeckSlot>();
@@ -23,7 +14,8 @@ public class UpgradeAndCardTests
     {
         using (var game = new TestHost())
         {
-            SetWallet(100, 0);
+            TestHost.SetCoins(100);
+            TestHost.SetGems(0);
             var gun = GunManager.Instance.MainGun;
             double cost = gun.BasicData.CostForUpgrade().Coins;
             MainGunCard().Button_OnClick();
@@ -39,7 +31,8 @@ public class UpgradeAndCardTests
     {
         using (var game = new TestHost())
         {
-            SetWallet(0, 0);
+            TestHost.SetCoins(0);
+            TestHost.SetGems(0);
             var gun = GunManager.Instance.MainGun;
             var perk = PerkManager.Perks[0];
             MainGunCard().Button_OnClick();
@@ -56,7 +49,8 @@ public class UpgradeAndCardTests
     {
         using (var game = new TestHost())
         {
-            SetWallet(0, 15);
+            TestHost.SetCoins(0);
+            TestHost.SetGems(15);
             int level = LevelUpManager.Level;   // static: a level reached in an earlier host stays
             Player.AddStars(LevelUpManager.NextLevelStars - LevelUpManager.RemainingStars);
             game.Run("wait 5");   // the gem drop lands; the pop-up waits for its box to be claimed
@@ -104,7 +98,8 @@ public class UpgradeAndCardTests
     {
         using (var game = new TestHost())
         {
-            SetWallet(0, 15);
+            TestHost.SetCoins(0);
+            TestHost.SetGems(15);
             var decks = DeckManager.Instance.Decks;
             Slot(3).Deck_OnClick();   // the first paid slot: 10 gems
             game.Run("call UIDialogBox.Ok_OnClick");
