@@ -185,6 +185,7 @@ class SceneBuilder
         // Home: play, gifts, earned boxes.
         var home = pages[Panels.Home];
         ui.PlayButton.transform.SetParent(home, false);
+        ui.PlayButton.onClick.AddListener(ui.Start_OnClick);
         Make<LanguageText>("PlayLabel", ui.PlayButton, l => { l.EnText = "PLAY"; l.FaText = "بازی"; });
         // The free gift's label, icon and count sit on its button.
         Make<MUIGiftManager>("Gifts", home, g =>

@@ -26,8 +26,7 @@ public class DebugPanel : MonoBehaviour
         {
             WidgetDropDone.options.Add(new Dropdown.OptionData(name.Type.ToString()));
         }
-        // The extra Cancel entry sits after the last widget. Picking it in ValueChange indexes
-        // past WidgetsData.
+        // The extra Cancel entry sits after the last widget; picking it adds no card.
         WidgetDropDone.options.Add(new Dropdown.OptionData("Cancel"));
     }
 
@@ -103,7 +102,9 @@ public class DebugPanel : MonoBehaviour
     public void ValueChange()
     {
         // The dropdown index maps directly onto WidgetsData order, so both lists must stay
-        // aligned.
+        // aligned; Cancel, past the last widget, adds nothing.
+        if (WidgetDropDone.value >= WidgetManager.Instance.WidgetsData.Count)
+            return;
         mWidgetType = WidgetManager.Instance.WidgetsData[WidgetDropDone.value].Type;
         WidgetManager.Instance.AddCardToWidget(mWidgetType, 1, false);
     }

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Status effects on one enemy (freeze, poison, EMP, bash...), each running for its own time.
-/// One entry is kept per effect, so a new hit of the same effect restarts it with the new values
-/// instead of stacking.
+/// One entry is kept per effect: a new hit of a running effect keeps the longer remaining time and
+/// the stronger values, so it never shortens or weakens it, and nothing stacks.
 /// </summary>
 public class EnemyEffect
 {
@@ -26,6 +26,16 @@ public class EnemyEffect
         double damage = ReferenceEquals(dps, null) ? 0 : (double)dps;
         if (effectTime <= 0 || (effect == AttackEffect.Nothing && damage <= 0 && speedReduction <= 0 && !emp))
             return;
+
+        AddOn running;
+        if (mAddOns.TryGetValue(effect, out running))
+        {
+            running.RemainingTime = System.Math.Max(running.RemainingTime, effectTime);
+            running.Dps = System.Math.Max(running.Dps, damage);
+            running.SpeedReduction = System.Math.Max(running.SpeedReduction, speedReduction);
+            running.Emp |= emp;
+            return;
+        }
 
         mAddOns[effect] = new AddOn()
         {

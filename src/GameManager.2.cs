@@ -185,10 +185,11 @@ public class GamePlayManager : MonoBehaviour
     public void LastChance()
     {
         // Heals half the base and clears the field before returning to Play, so the revived base
-        // is not immediately hit again.
+        // is not immediately hit again; a clear that won the stage stays won.
         BaseRepair(50, true);
         EnemyManager.Instance.KillAllEnemy(true);
-        ChangeGameState(GameState.Play);
+        if (mGameState != GameState.Win)
+            ChangeGameState(GameState.Play);
         mLastChanceUsed = true;
         mBossAttacked = false;
 

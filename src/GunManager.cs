@@ -60,6 +60,7 @@ public class GunManager : MonoBehaviour, IDataClient
         {
             if (gun.gameObject.activeSelf)
             {
+                gun.GunProperty.SetData(gun);
                 result += gun.GunProperty.Dps;
             }
         }

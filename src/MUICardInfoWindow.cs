@@ -53,10 +53,12 @@ public class MUICardInfoWindow : UIWindow
     }
 
     /// <summary>
-    /// Places the shown card in the deck by hand, so a full deck or a card already held is told.
+    /// Places the shown card in the deck by hand, so a full deck or a card already held is told;
+    /// a locked card (level 0) is not placed.
     /// </summary>
     public void Use_Onclick() {
-        DeckManager.Instance.SetCardToDeck(mCard, false);
+        if (mCard.Level > 0)
+            DeckManager.Instance.SetCardToDeck(mCard, false);
         CloseWindow();
     }
 }

@@ -27,8 +27,9 @@ public class StopwatchManager : MonoBehaviour
         float passedTime = ((curTickCount - mLastUpdate) * 0.001f);   //int as ms ==> convert to seconds by multi with 0.001f
         mLastUpdate = curTickCount;
 
-        for (int i = 0; i < mWatches.Count; i++)
-            mWatches[i].UpdateProgress(passedTime);
+        // A watch that finishes removes itself from mWatches, so a copy is walked.
+        foreach (StopWatch watch in mWatches.ToArray())
+            watch.UpdateProgress(passedTime);
     }
 
     void OnApplicationPause(bool focused)

@@ -38,6 +38,8 @@ public class UIBigReward : MonoBehaviour
         mInProgress = true;
         float timeElapesed = 0;
         var reward = mQueue.Dequeue();
+        // A level-up brings a loot box, so its pop-up waits to be clicked, which claims the box.
+        mLootBoxAvailable = reward.IsLevelUp;
         SetRewardInfo(reward);
         // Fades in 0.1 every 0.05 real seconds, about half a second in total.
         while (mCanvasGroup.alpha < 1)
@@ -108,8 +110,6 @@ public class UIBigReward : MonoBehaviour
 
     private void OnLevelUp(Currency type)
     {
-        // A level-up brings a loot box, so its pop-up waits to be clicked, which claims the box.
-        mLootBoxAvailable = true;
         ShowReward(0, type.Gems, RewardShowingManager.Instance.GemImage, true);
     }
 

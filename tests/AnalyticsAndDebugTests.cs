@@ -34,6 +34,8 @@ public class AnalyticsAndDebugTests
             game.Run(TestHost.StartStageOne);
             game.Run("wait 5", "call DebugPanel.OpenWindow_OnClick");
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<DebugPanel>());   // kept into the Game scene
+            // The helpers' stats sum every gun's DPS before the main gun has fired.
+            Assert.Contains("DpsText: DPS: ", game.Run("call DebugPanel.ShowHelper_OnClick", "wait 0.5", "show"));
 
             double before = GamePlayManager.Instance.BaseCurrentHealth;
             string output = game.Run("call DebugPanel.Attack_OnClick", "show");
@@ -44,6 +46,11 @@ public class AnalyticsAndDebugTests
             int stars = Player.Stars;
             game.Run("call DebugPanel.AddStar_OnClick", "wait 1");
             Assert.Equal(stars, Player.Stars);
+
+            // The card dropdown's last entry, Cancel, adds no card.
+            var cards = UnityEngine.Object.FindObjectOfType<DebugPanel>().WidgetDropDone;
+            cards.value = cards.options.Count - 1;
+            Assert.DoesNotContain("error", game.Run("call DebugPanel.ValueChange"));
         }
     }
 

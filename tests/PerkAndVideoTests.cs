@@ -36,11 +36,25 @@ public class PerkAndVideoTests
             Assert.Equal(1.3f, GamePlayManager.Instance.DamageBoost, 3);
             Assert.Equal(GameState.Play, GamePlayManager.Instance.CurrentGameState);
 
-            // The stopwatch counts the device clock: PowerBoost at level 1 lasts 3 s.
-            Thread.Sleep(3100);
+            // FreezeEnemy stops a runner for 5 s; a locked FreezeGun's hit (no damage, 3 s at half
+            // speed) neither shortens nor weakens it.
+            var freeze = PerkManager.GetPerk(PerksType.FreezeEnemy);
+            var runner = UnityEngine.Object.FindObjectsOfType<Enemy>().First(e => e.IsAlive() && e.AttackType == EnemyAttackType.Demolotion);
+            Button("FreezeEnemyButton").OnClick();
+            var freezeGun = GunManager.Instance.GetGunWithType(GunType.FreezeGun);
+            freezeGun.GunProperty.SetData(freezeGun);
+            runner.GetAttack(freezeGun.GunProperty);
+            var stopped = runner.transform.position;
+            game.Run("wait 4");
+            Assert.Equal(stopped, runner.transform.position);
+
+            // The stopwatches count the device clock: PowerBoost at level 1 lasts 3 s, FreezeEnemy
+            // 5 s; both end in one update, and each watch gets it.
+            Thread.Sleep(5100);
             game.Run("wait 0.1");
 
             Assert.False(perk.IsActive);
+            Assert.False(freeze.IsActive);
             Assert.Equal(1f, GamePlayManager.Instance.DamageBoost);
         }
     }
@@ -92,6 +106,25 @@ public class PerkAndVideoTests
             string shown = game.Run("wait 1", "show");
             Assert.Contains("Result: GAME OVER", shown);
             Assert.DoesNotContain("Countdown:", shown);
+        }
+    }
+
+    [Fact]
+    public void ARevivalThatClearsTheFieldLeavesTheStageWon()
+    {
+        using (var game = new TestHost(debug: true))
+        {
+            game.Run(TestHost.StartStageOne);
+            game.Run("wait 24");   // every runner is out and the release has ended; the main gun never fired
+            for (int i = 0; i < 10; i++)
+                game.Run("call DebugPanel.Attack_OnClick");
+            Assert.Equal(GameState.Loss, GamePlayManager.Instance.CurrentGameState);
+
+            string shown = game.Run("call GUILastChance.ShowVideo_OnClick", "wait 3", "show");
+
+            Assert.Equal(GameState.Win, GamePlayManager.Instance.CurrentGameState);
+            Assert.Contains("Result: YOU WIN", shown);
+            Assert.Contains("LevelText: STAGE 2", game.Run("call GUIEndGameMenu.Continue_OnClick", "wait 5", "show"));
         }
     }
 

@@ -1,5 +1,9 @@
 using System;
 using System.IO;
+using Xunit;
+
+// The engine stand-in is one static world, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
 /// A host on a data folder of its own, disposed with the test.

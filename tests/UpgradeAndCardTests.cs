@@ -52,11 +52,14 @@ public class UpgradeAndCardTests
             TestHost.SetCoins(0);
             TestHost.SetGems(15);
             int level = LevelUpManager.Level;   // static: a level reached in an earlier host stays
+            // A coin pack's pop-up is up when the level-up comes: it closes by itself, and the
+            // level-up's pop-up then waits for its box to be claimed; the gem drop lands.
+            game.Run("call MUIShopCard#4.Buy_OnClick", "wait 0.2");
             Player.AddStars(LevelUpManager.NextLevelStars - LevelUpManager.RemainingStars);
-            game.Run("wait 5");   // the gem drop lands; the pop-up waits for its box to be claimed
+            game.Run("wait 6");
 
             Assert.Equal(level + 1, LevelUpManager.Level);
-            Assert.Equal(15 + 5 + level, Player.Gems.Gems);
+            Assert.Equal(15 - 10 + 5 + level, Player.Gems.Gems);
             var box = Object.FindObjectOfType<LevelUpManager>().NextLootBox(level + 1);
             Assert.Equal(new[] { box }, AvailableLootBoxManager.Instance.UnClaimedLootBox);
             string shown = game.Run("show");
@@ -121,10 +124,14 @@ public class UpgradeAndCardTests
     {
         using (var game = new TestHost())
         {
+            // A card never collected is locked: Use leaves the deck as it is.
+            var info = MUICardWindow.Instance.CardInfo;
+            info.OpenInfoWindow(WidgetManager.GetWidgetData(WidgetType.HealthRegeneration));
+            info.Use_Onclick();
             // New cards fill the two free slots beside the starting card; the third waits.
             game.Run("call WidgetManager.AddCardToWidget Health 1 false", "call WidgetManager.AddCardToWidget CoinMultiplier 1 false",
                 "call WidgetManager.AddCardToWidget Sheild 1 false");
-            var info = MUICardWindow.Instance.CardInfo;
+            Assert.Contains(DeckManager.Instance.Decks, d => d.Card == WidgetManager.GetWidgetData(WidgetType.CoinMultiplier));
 
             info.OpenInfoWindow(WidgetManager.GetWidgetData(WidgetType.Health));
             info.Use_Onclick();
