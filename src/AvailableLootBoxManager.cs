@@ -90,8 +90,8 @@ public class AvailableLootBoxManager :MonoBehaviour, IDataClient {
     }
 
     void IDataClient.Startup() {
-        // Pushing in saved order reverses the stack after each load, so claim order flips between
-        // sessions.
+        // The saved order is newest first, so it is pushed oldest first to keep the claim order.
+        mSavedUnClaimedLoots.Reverse();
         foreach (lootBoxType ltype in mSavedUnClaimedLoots) {
             AddLootBox(ltype);
         }

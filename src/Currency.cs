@@ -171,12 +171,15 @@ public class Currency
     }
 
     /// <summary>
-    /// Adds to the gem amount without checking the type; the value is decrypted, summed and
-    /// re-encrypted.
+    /// Adds to coins or gems depending on this currency's own type; a gem value is decrypted,
+    /// summed and re-encrypted.
     /// </summary>
     public Currency Add(int value)
     {
-        GemAmount += value;
+        if (mType == CurrencyType.Coin)
+            mCoinAmount += value;
+        else
+            GemAmount += value;
         return this;
     }
 

@@ -123,7 +123,7 @@ public class DailyGiftManager : MonoBehaviour, IDataClient
         // Both keys must be present and boxed as ints or the cast throws; the data store then
         // falls back to defaults.
         MCollectedGifts = (Int32)data["LastDay"];
-        mlastTimeClaimed = TimeStamp.FromEpochTime((int)data["LastEpochTime"]);
+        mlastTimeClaimed = TimeStamp.FromEpochTime((int)data["LastEpochTime"]).ToLocalTime();
     }
 
     public void SaveData(ref Dictionary<String, object> data)

@@ -17,7 +17,7 @@ public class DataClientInfo
             if (mClient == null)
             {
                 mClient = GameObject.GetComponent<IDataClient>();
-                this.mValidator = Client as IDataValidator;
+                this.mValidator = mClient as IDataValidator;
             }
             return mClient;
         }

@@ -140,7 +140,9 @@ public class DataStore : MonoBehaviour
 
             var oldLocation = Path.Combine(Application.persistentDataPath, "DataStore");
 
-            foreach (var file in Directory.GetFiles(oldLocation, "*.data"))
+            // A device that never had the old folder has nothing to move.
+            var oldFiles = Directory.Exists(oldLocation) ? Directory.GetFiles(oldLocation, "*.data") : new string[0];
+            foreach (var file in oldFiles)
             {
                 var destination = Path.Combine(SavePath, Path.GetFileName(file));
                 // An existing destination file is overwritten by the migrated one.
@@ -172,7 +174,8 @@ public class DataStore : MonoBehaviour
     public bool ValidateData()
     {
         // Uses the data tree from the last Load. After a Save, that tree is the freshly saved one.
-        // Failures accumulate across calls and are never cleared.
+        // Each call reports only its own failures.
+        mFailedValidators.Clear();
         Version loadedVersion = new Version((string)mLastLoadedData[VERSION]);
         var clientsData = mLastLoadedData[ROOT] as Dictionary<string, object>;
         foreach (var client in Nodes)

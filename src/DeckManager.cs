@@ -98,7 +98,7 @@ public class DeckManager : MonoBehaviour, IDataClient
     {
         foreach (var deck in Decks)
         {
-            if (deck.StageToUnlock <= currentSelected)
+            if (deck.Lock && deck.StageToUnlock <= currentSelected)
                 deck.Unlock(false, false);
         }
     }
@@ -140,8 +140,7 @@ public class DeckManager : MonoBehaviour, IDataClient
         bool mCardPlaced = false;
         foreach (var deck in Decks)
         {
-            // A card found before any free slot ends the search, so one card never sits in two
-            // slots.
+            // A card held in any slot ends the search, so one card never sits in two slots.
             if (deck.Card == card)
             {
                 // The warning only shows for a manual placement; cards arriving through widget
@@ -151,7 +150,7 @@ public class DeckManager : MonoBehaviour, IDataClient
                 return;
             }
 
-            if (!deck.Lock && deck.IsEmpty)
+            if (!deck.Lock && deck.IsEmpty && !Decks.Exists(x => x.Card == card))
             {
                 deck.SetCard(card, WithGettinANewCard);
                 mCardPlaced = true;

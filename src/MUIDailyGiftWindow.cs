@@ -60,6 +60,7 @@ public class MUIDailyGiftWindow : UIWindow
     }
 
     void OnDailyGiftAvailable(bool available) {
+        mCurrentGift = available ? DailyGiftManager.Instance.CurrentGift : null;
         Refresh();
     }
 
@@ -71,8 +72,10 @@ public class MUIDailyGiftWindow : UIWindow
         while (true)
         {
             // Decrements before showing, so the first value is one second below the computed
-            // remainder and the count can go below zero after midnight.
+            // remainder; past midnight the count starts again from a whole day.
             timer--;
+            if (timer < 0)
+                timer += 24 * 60 * 60;
             FaTimer.text = "جايزه بعدي : " + MathHelper.GetTimeStringWithoutTicks(timer);
             EnTimer.text = "Next Reward : " + MathHelper.GetTimeStringWithoutTicks(timer);
             yield return new WaitForSeconds(1f);

@@ -26,13 +26,14 @@ public class MUIWidgetCard : MonoBehaviour {
 
         this.Notification.DontShow();
 
+        this.mFirstTime = true;
         RefreshData(data);
     }
 
     public void RefreshData(WidgetData data)
     {
-        // SetData assigns Data right before calling this, so every SetData after the first also
-        // passes and shows the unlock notice.
+        // SetData counts as a first time, so only a later change of this card's data shows the
+        // unlock notice.
         if(data == Data && !this.mFirstTime)
         {
             this.Notification.Show(NotificationType.Unlock);

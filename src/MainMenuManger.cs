@@ -24,6 +24,9 @@ public class MainMenuManger : MonoBehaviour
 
 	private void Start()
 	{
+		// Opened without a GameManager, the login scene Awake asked for loads instead.
+		if (GameManager.Instance == null)
+			return;
 		GameManager.Instance.ChangeScene(Scenes.MainMenu);
 
 		GameReward reward = GameManager.Instance.ClaimReward();

@@ -67,9 +67,8 @@ public class ShopData : MonoBehaviour, IDataClient {
     public IAP IapWithKey(string key) => InAppPurcheses.FirstOrDefault(x => x.Key == key);
 
     public ShopAdState CheckAdReward() {
-        // The check uses <=, so it allows ads while the count is at VideoForDay, one more than
-        // that number.
-        if (mAdShown <= VideoForDay) {
+        // Allows ads while fewer than VideoForDay have been shown today.
+        if (mAdShown < VideoForDay) {
             if (RemainingTimeForNext() > 0)
                 mAdState = ShopAdState.WaitForNext;
             else if (AdManager.VideoAvailable(RewardAddType.FreeGem))
@@ -92,7 +91,7 @@ public class ShopData : MonoBehaviour, IDataClient {
 
     void IDataClient.LoadData(System.Version serializationVersion, Dictionary<string, object> data) {
         mAdShown = (int)data["AddShown"];
-        mlastTimeClaimed = TimeStamp.FromEpochTime((int)data["LastEpochTime"]);
+        mlastTimeClaimed = TimeStamp.FromEpochTime((int)data["LastEpochTime"]).ToLocalTime();
     }
 
     void IDataClient.SaveData(ref Dictionary<string, object> data) {

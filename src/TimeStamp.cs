@@ -8,7 +8,7 @@ public static class TimeStamp
 
     public static int ToEpochTime(this DateTime dateTime)
     {
-        return (int)(dateTime - EPOCH).TotalSeconds;
+        return (int)(dateTime.ToUniversalTime() - EPOCH).TotalSeconds;
     }
 
     public static System.DateTime FromEpochTime(int epochSeconds)
@@ -18,7 +18,7 @@ public static class TimeStamp
 
     public static System.DateTime FromEpochTime(string epochSeconds)
     {
-        return EPOCH.AddSeconds(float.Parse(epochSeconds));
+        return EPOCH.AddSeconds(double.Parse(epochSeconds));
     }
 
     public static int NowFromEpoch

@@ -62,7 +62,7 @@ public class UIBigReward : MonoBehaviour
         while (mCanvasGroup.alpha > 0)
         {
             mCanvasGroup.alpha -= 0.1f;
-            yield return new WaitForFixedUpdate();
+            yield return new WaitForSecondsRealtime(0.05f);
         }
         mInProgress = false;
         // Input is released only once nothing is left to show.

@@ -150,11 +150,10 @@ public class PerkAndVideoTests
         }
         using (var game = new TestHost(data))
         {
-            // The day's sixth video is the last one (the check allows VideoForDay + 1).
-            game.Run("call MUIShopVideo.OnClick", "wait 2");
-            Assert.Equal(gems + 30, Player.Gems.Gems);
+            // The day's five videos are used: a sixth is refused.
             Assert.Equal(ShopAdState.Unavailable, ShopData.Instance.CheckAdReward());
-            Assert.Contains("You have watched enough ads video today", game.Run("call MUIShopVideo.OnClick", "show"));
+            Assert.Contains("You have watched enough ads video today", game.Run("call MUIShopVideo.OnClick", "wait 2", "show"));
+            Assert.Equal(gems + 25, Player.Gems.Gems);
         }
     }
 }

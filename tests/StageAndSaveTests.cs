@@ -29,6 +29,9 @@ public class StageAndSaveTests
             data = game.DataPath;
             Player.AddCredit(Currency.CoinSack(100));
             game.Run("call MUIGunCard.Button_OnClick", "call GameManager.ChangeStage 3", "wait 1");
+            // Two unclaimed boxes: the newer one is still claimed first after the restart.
+            AvailableLootBoxManager.Instance.AddLootBox(lootBoxType.Common);
+            AvailableLootBoxManager.Instance.AddLootBox(lootBoxType.Epic);
             Assert.Equal(2, GunManager.Instance.MainGun.BasicData.Level);
             saved = SavedForms();
             coins = Player.Coins.Coins;
@@ -54,6 +57,30 @@ public class StageAndSaveTests
             var loaded = SavedForms();
             foreach (var client in saved.Keys.Where(k => k != "Player"))
                 Assert.Equal(saved[client], loaded[client]);
+        }
+    }
+
+    [Fact]
+    public void SavedClaimTimesAreEpochSecondsInAnyTimeZone()
+    {
+        System.Environment.SetEnvironmentVariable("TZ", "Asia/Tehran");   // UTC+3:30
+        System.TimeZoneInfo.ClearCachedData();
+        try
+        {
+            using (var game = new TestHost())
+            {
+                DataSnapshot saved = null;
+                GameManager.DataStore.OnSaved += snapshot => saved = snapshot;
+                game.Run("call GameManager.SaveGame");
+                var data = JSONConvert.ToDictionary(saved.Contents);
+                var daily = (Dictionary<string, object>)((Dictionary<string, object>)data["Root"])["DailyGiftManager"];
+                Assert.InRange((int)daily["LastEpochTime"], System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 60, System.DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+            }
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("TZ", null);
+            System.TimeZoneInfo.ClearCachedData();
         }
     }
 

@@ -133,9 +133,14 @@ public class UpgradeAndCardTests
                 "call WidgetManager.AddCardToWidget Sheild 1 false");
             Assert.Contains(DeckManager.Instance.Decks, d => d.Card == WidgetManager.GetWidgetData(WidgetType.CoinMultiplier));
 
+            // Held in a later slot, a card is not placed again in a slot emptied before it.
+            Slot(0).Deck_OnClick();
             info.OpenInfoWindow(WidgetManager.GetWidgetData(WidgetType.Health));
             info.Use_Onclick();
             Assert.Contains("AlertText: Card Is Already In Deck", game.Run("show"));
+            Assert.True(DeckManager.Instance.Decks[0].IsEmpty);
+            info.OpenInfoWindow(WidgetManager.GetWidgetData(WidgetType.AllDamage));
+            info.Use_Onclick();
 
             info.OpenInfoWindow(WidgetManager.GetWidgetData(WidgetType.Sheild));
             info.Use_Onclick();
