@@ -609,7 +609,7 @@ public class Enemy : MonoBehaviour
         if (mState == EnemyState.Stop && !mEnemyAttackedEffect.IsEffectAvailable(AttackEffect.Freeze))
         {
             transform.rotation = Quaternion.RotateTowards(transform.rotation,
-                Quaternion.LookRotation(GamePlayManager.Instance.ForGroundPos.position), 50 * Time.deltaTime);
+                Quaternion.LookRotation(GamePlayManager.Instance.ForGroundPos.position - transform.position), 50 * Time.deltaTime);
         }
         UpdateSpeed();
         if (mEnemyAttackedEffect.IsAnyAttackAvailable())

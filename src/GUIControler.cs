@@ -127,6 +127,11 @@ public class GUIControler : MonoBehaviour
         DontShowHint();
     }
 
+    private void OnDestroy()
+    {
+        GamePlayManager.OnGamePlayStateChange -= OnGamePlayStateChange;
+    }
+
     public void ShowHint()
     {
         // The flag blocks Update from restarting the hint coroutine every frame.

@@ -13,6 +13,7 @@ public class GUIDamageText : MonoBehaviour
         if (mText == null)
             mText = GetComponent<Text>();
         mText.text = text;
+        StopAllCoroutines();
         StartCoroutine(Showing());
     }
 

@@ -89,8 +89,9 @@ public class GUIEnemyIndicator : MonoBehaviour
 
         if (damageText == null)
         {
-            // New texts are made as children here.
+            // New texts are made as children here and kept for reuse.
             damageText = Instantiate(DamageTextPrefab, transform);
+            mDamageText.Add(damageText);
         }
 
         damageText.StartShow(("-"+damage).ToString());

@@ -44,7 +44,7 @@ public class GUIReward : MonoBehaviour
         {
             mCanvasGroup.alpha -= 0.1f;
 
-            yield return new WaitForFixedUpdate();
+            yield return new WaitForSecondsRealtime(0.05f);
         }
 
         StopShow();

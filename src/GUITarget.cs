@@ -86,7 +86,7 @@ public class GUITarget : MonoBehaviour
         if (enemys.Count > 0)
         {
             // Only the first tagged hit that is an enemy, rocket or crate sets the aim; other tags
-            // just recolour and the loop goes on.
+            // just recolour and the loop goes on, and with none of those the aim resets.
             foreach (var enemy in enemys)
             {
                 ChangeColor(enemy.transform.tag);
@@ -103,6 +103,7 @@ public class GUITarget : MonoBehaviour
                         
                 }
             }
+            SecondTarget.transform.position = mRayCamera.WorldToScreenPoint(GunManager.Instance.ResetTarget().position);
         }
         else
         {

@@ -47,10 +47,12 @@ public class GameEffectManager : MonoBehaviour
             case TerrainType.Land:
                 GameEffect decal = Instantiate(Instance.ExplosionDecal, trans.position, trans.rotation, Instance.transform);
                 decal.Show(300);
+                Destroy(decal.gameObject, 300);
                 break;
             case TerrainType.Water:
                 decal = Instantiate(Instance.WaterExplosion, trans.position, trans.rotation, Instance.transform);
                 decal.Show(30);
+                Destroy(decal.gameObject, 30);
                 break;
 
             default:

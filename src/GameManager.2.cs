@@ -164,7 +164,9 @@ public class GamePlayManager : MonoBehaviour
 
     void Start()
     {
-        ChangeGameState(GameState.Start);
+        // Opened directly (see Awake), there is no stage to start before the login scene loads.
+        if (GameManager.Instance != null)
+            ChangeGameState(GameState.Start);
     }
 
     void StartGame()

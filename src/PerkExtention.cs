@@ -40,10 +40,10 @@ public static class PerkExtention
     static Dictionary<PerksType, string> DescriptionFa = new Dictionary<PerksType, string>()
     {
         {PerksType.AtomeBomb,"بمب اتم بر سر دشمنان مي اندازید با ارتقا قدرتش بيشتر مي شود" },
-        {PerksType.FireRateBoost,"براي مدتي قدرت اسلحه ها بيشتر مي شود با ارتقا قدرتش بيشتر مي شود" },
+        {PerksType.FireRateBoost,"براي مدتي نرخ آتش تفنگها را افزایش ميدهد با ارتقا قدرتش بيشتر مي شود" },
         {PerksType.FreezeEnemy,"براي مدتي تمامي دشمنان را فريز میکند با ارتقا زمانش بیشتر مي شود" },
         {PerksType.GoldBoost,"براي مدتي  ميزان سکه بدست امده از دشمنان را زياد ميکند با ارتقا قدرتش بيشتر مي شود" },
-        {PerksType.PowerBoost,"براي مدتي نرخ آتش تفنگها را افزایش ميدهد با ارتقا قدرتش بيشتر مي شود" }
+        {PerksType.PowerBoost,"براي مدتي قدرت اسلحه ها بيشتر مي شود با ارتقا قدرتش بيشتر مي شود" }
     };
 
     /// <summary>

@@ -7,20 +7,21 @@ using UnityEngine;
 public class PerkGoldBoost : Perk
 {
     public float GoldBoostPrecent;
+    float mAddedBoost;
 
     public PerkGoldBoost() : base(PerksType.GoldBoost) { }
 
     protected override IEnumerator Activate()
     {
-        GamePlayManager.Instance.ChangeGoldBoost(GoldBoostWithLevel(Level));
+        mAddedBoost = GoldBoostWithLevel(Level);
+        GamePlayManager.Instance.ChangeGoldBoost(mAddedBoost);
         yield break;
     }
 
     protected override void DeActivate()
     {
-        // This uses the current Level, so upgrading while active removes a different amount than
-        // was added.
-        GamePlayManager.Instance.ChangeGoldBoost(-GoldBoostWithLevel(Level));
+        // Removes what Activate added, even after an upgrade while active.
+        GamePlayManager.Instance.ChangeGoldBoost(-mAddedBoost);
     }
 
     protected override string CurrentStat()

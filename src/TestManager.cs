@@ -22,10 +22,12 @@ public class TestManager : MonoBehaviour
     }
     public void StopActiveTest()
     {
-        // Clears the slot right away, so the later finish callback only sets it to null again.
+        // Ends the test's routine with the slot, so its finish callback cannot clear a test started
+        // after it.
         if (mActiveTestCase != null)
         {
             mActiveTestCase.Stop();
+            StopAllCoroutines();
             mActiveTestCase = null;
         }
     }

@@ -26,8 +26,14 @@ public class AimAndCrateTests
             Assert.True(OnEnemy());
             Assert.True(guns.MainGun.IsShooting);
             double health = enemy.CurrentHealth;
+            int hits = 0;
+            enemy.OnDamaged += damage => hits++;
             game.Run("wait 1");
             Assert.True(!enemy.IsAlive() || enemy.CurrentHealth < health);
+            // Each hit shows its damage for half a second; a text that has run its time is used again.
+            game.Run("wait 4");
+            var texts = UnityEngine.Object.FindObjectOfType<GUIEnemyIndicatorManager>().GetComponentsInChildren<GUIDamageText>(true);
+            Assert.True(texts.Length < hits);
         }
     }
 
@@ -51,6 +57,13 @@ public class AimAndCrateTests
             game.Run("wait 1");
             Assert.Null(tests.ActiveTestCase);
             Assert.Equal(stopped, gun.rotation);
+
+            // A test started in the frame of a stop stays active when the stopped one's routine ends.
+            game.Run("call TestManager.StartTest AutoAimingTest");
+            tests.StopActiveTest();
+            tests.StartTest(tests.GetComponent<Tests.TestTemplate>());
+            game.Run("wait 1");
+            Assert.IsType<Tests.TestTemplate>(tests.ActiveTestCase);
         }
     }
 

@@ -89,6 +89,12 @@ public class PerkAndVideoTests
         {
             game.Run("call GameManager.ChangeStage 7", "call MUIManager.Start_OnClick", "wait 6");
             var play = GamePlayManager.Instance;
+            // A gunner off the centre line that stops turns to face the base.
+            game.Run("wait 1");
+            var gunner = UnityEngine.Object.FindObjectsOfType<Enemy>().First(e => e.IsAlive() && e.AttackType == EnemyAttackType.Gunner && Math.Abs(e.transform.position.x) > 5);
+            gunner.ChangeEnemyState(EnemyState.Stop);
+            game.Run("wait 2");
+            Assert.InRange(Vector3.Angle(gunner.transform.forward, play.ForGroundPos.position - gunner.transform.position), 0, 1);
             for (int i = 0; i < 60 && play.CurrentGameState != GameState.Loss; i++)
                 game.Run("wait 1");
             Assert.Equal(GameState.Loss, play.CurrentGameState);

@@ -39,6 +39,9 @@ namespace UnityEngine
             if (!Engine.PendingDestroy.Contains(obj)) Engine.PendingDestroy.Add(obj);
         }
 
+        /// <summary>Destroys it at the end of the frame once t more seconds of scaled time have passed.</summary>
+        public static void Destroy(Object obj, float t) => Engine.TimedDestroy.Add((obj, Time.sTime + t));
+
         /// <summary>Keeps the object's root (and everything under it) through scene loads.</summary>
         public static void DontDestroyOnLoad(Object target)
         {

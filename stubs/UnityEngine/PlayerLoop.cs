@@ -72,6 +72,7 @@ namespace UnityEngine
             Engine.Objects.Clear();
             Engine.Behaviours.Clear();
             Engine.PendingDestroy.Clear();
+            Engine.TimedDestroy.Clear();
             Engine.Suspend = 0;
             Engine.Phase = Phase.Idle;
             Scheduler.Clear();
@@ -100,6 +101,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> Objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();   // creation order
         internal static readonly List<Object> PendingDestroy = new List<Object>();
+        internal static readonly List<(Object obj, double due)> TimedDestroy = new List<(Object, double)>();
         internal static int Suspend;    // > 0 while a scene is built or a copy is made: messages wait until it is whole
         internal static int Sequence;
         internal static Phase Phase;
@@ -185,6 +187,7 @@ namespace UnityEngine
 
         internal static void FlushDestroys()
         {
+            foreach (var d in TimedDestroy.FindAll(d => Time.sTime + 1e-6 >= d.due)) { TimedDestroy.Remove(d); Object.Destroy(d.obj); }
             while (PendingDestroy.Count > 0)
             {
                 var batch = PendingDestroy.ToArray();
