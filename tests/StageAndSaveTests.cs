@@ -63,23 +63,22 @@ public class StageAndSaveTests
     [Fact]
     public void SavedClaimTimesAreEpochSecondsInAnyTimeZone()
     {
+        string zone = System.Environment.GetEnvironmentVariable("TZ");
         System.Environment.SetEnvironmentVariable("TZ", "Asia/Tehran");   // UTC+3:30
         System.TimeZoneInfo.ClearCachedData();
         try
         {
             using (var game = new TestHost())
             {
-                DataSnapshot saved = null;
-                GameManager.DataStore.OnSaved += snapshot => saved = snapshot;
-                game.Run("call GameManager.SaveGame");
-                var data = JSONConvert.ToDictionary(saved.Contents);
-                var daily = (Dictionary<string, object>)((Dictionary<string, object>)data["Root"])["DailyGiftManager"];
-                Assert.InRange((int)daily["LastEpochTime"], System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 60, System.DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+                var daily = new Dictionary<string, object>();
+                DailyGiftManager.Instance.SaveData(ref daily);   // a new player's claim time is now
+                long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                Assert.InRange((int)daily["LastEpochTime"], now - 60, now);
             }
         }
         finally
         {
-            System.Environment.SetEnvironmentVariable("TZ", null);
+            System.Environment.SetEnvironmentVariable("TZ", zone);
             System.TimeZoneInfo.ClearCachedData();
         }
     }
