@@ -17,7 +17,7 @@ public class AdManager : MonoBehaviour
     private static bool mAdPlayed = false;
     // Call this function when request went correct and Player got the reward
     private static Action mRewardedVideoCallBack;
-    private static RewardAddType mLastShowId;
+    private static RewardAddType mLastShownType;
 
     //Player watched a video callback
     public delegate void WathchvideoCallback(string type);
@@ -40,19 +40,19 @@ public class AdManager : MonoBehaviour
     /// Marks an ad as playing and stores the callback and type before showing, since the result
     /// comes back later through ShowCallBack.
     /// </summary>
-    public static void ShowAdd(RewardAddType name, System.Action callback)
+    public static void ShowAdd(RewardAddType type, System.Action callback)
     {
         mAdPlayed = true;
         Loading.Instance.Show();
         mRewardedVideoCallBack = callback;
-        mLastShowId = name;
+        mLastShownType = type;
         // The type is marked unavailable by any show, so PrepareAdd must be called again (the
         // reward callback may do so) before the next one.
-        ChangeAvailable(name, false);
+        ChangeAvailable(type, false);
         switch (mAdProvider)
         {
             case AdProviders.YouAppi:
-                Instance.AppiManager.ShowRewarded(name);
+                Instance.AppiManager.ShowRewarded(type);
                 break;
             default:
                 // With no real provider the ad counts as watched at once, so the reward is granted
@@ -83,34 +83,34 @@ public class AdManager : MonoBehaviour
         mRewardedVideoCallBack.Invoke();
 
         if (OnVideoWatched != null)
-            OnVideoWatched(mLastShowId.ToString());
+            OnVideoWatched(mLastShownType.ToString());
     }
 
 
 
 
 
-    public static void PrepareAdd(RewardAddType name)
+    public static void PrepareAdd(RewardAddType type)
     {
         // Does nothing before Start has run.
         if (!mIsInit)
             return;
         // An already prepared type is not requested again, and no onVideoNeeded event is raised
         // for it.
-        if (VideoAvailable(name))
+        if (VideoAvailable(type))
             return;
         switch (mAdProvider)
         {
             case AdProviders.YouAppi:
-                Instance.AppiManager.Prepair(name);
+                Instance.AppiManager.Prepair(type);
                 break;
             default:
                 // With no real provider the ad is ready at once.
-                ChangeAvailable(name, true);
+                ChangeAvailable(type, true);
                 break;
         }
         if (onVideoNeeded != null)
-            onVideoNeeded(name.ToString());
+            onVideoNeeded(type.ToString());
     }
 
     public static void ChangeAvailable(RewardAddType type, bool available)

@@ -212,12 +212,12 @@ public class AnalyticsManager : MonoBehaviour {
 
         const string AF_LEVEL_ACHIEVED = "af_level_achieved";
 
-        var eventValues2 = new Dictionary<string, string>();
-        eventValues2.Add("af_content_id", iap.Key.ToString());
-        eventValues2.Add("af_content_type", "Gem");
-        eventValues2.Add("af_revenue", iap.Cost().ToString());
-        eventValues2.Add("af_currency", "USD");
-        AppsFlyer.trackRichEvent(AF_LEVEL_ACHIEVED, eventValues2);
+        var levelEventValues = new Dictionary<string, string>();
+        levelEventValues.Add("af_content_id", iap.Key.ToString());
+        levelEventValues.Add("af_content_type", "Gem");
+        levelEventValues.Add("af_revenue", iap.Cost().ToString());
+        levelEventValues.Add("af_currency", "USD");
+        AppsFlyer.trackRichEvent(AF_LEVEL_ACHIEVED, levelEventValues);
     }
 
 }

@@ -15,7 +15,7 @@ public static class Crypt
     /// <returns>The key.</returns>
     public static string GenerateKey()
     {
-        char[] temp = new char[BLOCK_SIZE];
+        char[] keyChars = new char[BLOCK_SIZE];
         byte[] buffer = new byte[1];
         for (int i = 0; i < BLOCK_SIZE; i++)
         {
@@ -23,9 +23,9 @@ public static class Crypt
             {
                 mRandom.GetBytes(buffer);
             } while (buffer[0] >= 250);
-            temp[i] = (char)('0' + buffer[0] % 10);
+            keyChars[i] = (char)('0' + buffer[0] % 10);
         }
-        return new string(temp);
+        return new string(keyChars);
     }
 
     /// <summary>

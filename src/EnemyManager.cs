@@ -254,9 +254,9 @@ public class EnemyManager : MonoBehaviour
     {
         // The last used point is excluded so two spawns in a row never share a point; with a
         // single spawn point the list is empty and Range(0, 0) indexes out of bounds.
-        List<Transform> validTransforms = SpawnPoints.Where(x => x != mLastSpawanedPointIndex).ToList();
-        mLastSpawanedPointIndex = validTransforms[UnityEngine.Random.Range(0, validTransforms.Count)];
-        return mLastSpawanedPointIndex;
+        List<Transform> validTransforms = SpawnPoints.Where(x => x != mLastSpawnPoint).ToList();
+        mLastSpawnPoint = validTransforms[UnityEngine.Random.Range(0, validTransforms.Count)];
+        return mLastSpawnPoint;
     }
 
     /// <summary>
@@ -268,7 +268,7 @@ public class EnemyManager : MonoBehaviour
         mEnemyQueue.Enqueue(info);
         // Only one release coroutine runs at a time; entries added while it runs are picked up by
         // its loop.
-        if (!mStageReleased)
+        if (!mReleasingQueue)
         {
             StartCoroutine(RealiseQueue());
         }
@@ -279,7 +279,7 @@ public class EnemyManager : MonoBehaviour
     /// </summary>
     private int mEnemyINWave;
 
-    private Transform mLastSpawanedPointIndex;
+    private Transform mLastSpawnPoint;
 
     /// <summary>
     /// Wick Enemy Health for current wave
@@ -292,9 +292,9 @@ public class EnemyManager : MonoBehaviour
     private Number mRewardPerWickEnemy;
 
     /// <summary>
-    /// True if stage is released
+    /// True while RealiseQueue runs
     /// </summary>
-    private bool mStageReleased = false;
+    private bool mReleasingQueue = false;
 
     /// <summary>
     /// Enemy spawn routine
@@ -302,7 +302,7 @@ public class EnemyManager : MonoBehaviour
     /// <returns></returns>
     IEnumerator RealiseQueue()
     {
-        mStageReleased = true;
+        mReleasingQueue = true;
         while (mEnemyQueue.Count > 0)
         {
             var info = mEnemyQueue.Dequeue();
@@ -314,7 +314,7 @@ public class EnemyManager : MonoBehaviour
         }
         // The flag is cleared before the clear check so a later AddEnemyToQueue starts a fresh
         // coroutine.
-        mStageReleased = false;
+        mReleasingQueue = false;
         CheckStageIsClear();
     }
 
@@ -325,11 +325,11 @@ public class EnemyManager : MonoBehaviour
     /// <param name="reward"></param>
     public void CreatNewEnemy(Enemy enemy, Number reward, Number health, Transform spawnTransform = null, EnemyInitializeType initType = EnemyInitializeType.Normal)
     {
-        Enemy mEnemy = EnemyPool.NextEnemy(enemy);
-        mEnemy.Generate(spawnTransform == null ? SpawnPoint() : spawnTransform, health, reward, initType);
+        Enemy newEnemy = EnemyPool.NextEnemy(enemy);
+        newEnemy.Generate(spawnTransform == null ? SpawnPoint() : spawnTransform, health, reward, initType);
         // Every spawned enemy must be listed here, or StageCleared could report a win while it is
         // still alive.
-        mEnemiesInWarfare.Add(mEnemy);
+        mEnemiesInWarfare.Add(newEnemy);
     }
 
 
@@ -338,11 +338,11 @@ public class EnemyManager : MonoBehaviour
     /// </summary>
     /// <param name="bullet"></param>
     /// <param name="damage"></param>
-    public void CreatNewEnemyBullet(EnemyBullet bullet, Number damage, Transform transform)
+    public void CreatNewEnemyBullet(EnemyBullet bullet, Number damage, Transform spawnTransform)
     {
-        EnemyBullet mBullet = EnemyPool.NextBullet(bullet);
-        mBullet.Generate(damage, transform);
-        mBulletInWarFare.Add(mBullet);
+        EnemyBullet newBullet = EnemyPool.NextBullet(bullet);
+        newBullet.Generate(damage, spawnTransform);
+        mBulletInWarFare.Add(newBullet);
     }
 
     /// <summary>
@@ -386,6 +386,6 @@ public class EnemyManager : MonoBehaviour
     /// </summary>
     void Start()
     {
-        mStageReleased = false;
+        mReleasingQueue = false;
     }
 }

@@ -21,7 +21,7 @@ public class GUIPauseWindow : MonoBehaviour
     bool mInitialized;
     Animator mRefilAnimator;
 
-    bool mNoEnergy;
+    bool mShowingNoEnergy;
     void Start()
     {
         // Starts hidden and not catching clicks.
@@ -40,7 +40,7 @@ public class GUIPauseWindow : MonoBehaviour
     private void OnEnergyLow()
     {
         // Flag stops overlapping warnings while one is already playing.
-        if (!mNoEnergy)
+        if (!mShowingNoEnergy)
         {
             StartCoroutine(ShowingNoEnergy());
         }
@@ -48,13 +48,13 @@ public class GUIPauseWindow : MonoBehaviour
 
     IEnumerator ShowingNoEnergy()
     {
-        mNoEnergy = true;
+        mShowingNoEnergy = true;
         mRefilAnimator.SetBool("Beat",true);
         NotEnoughEnergy.SetActive(true);
        yield return new WaitForSecondsRealtime(1);
         NotEnoughEnergy.SetActive(false);
         mRefilAnimator.SetBool("Beat", false);
-        mNoEnergy = false;
+        mShowingNoEnergy = false;
     }
 
     void OnEnergyChanged(int LastEnrgy, int CurrentEnergy)

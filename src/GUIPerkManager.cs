@@ -28,9 +28,9 @@ public class GUIPerkManager : MonoBehaviour {
 
     private void Refresh(Perk perk)
     {
-        foreach (var t in mPerkButtons)
+        foreach (var button in mPerkButtons)
         {
-            t.RefreshData();
+            button.RefreshData();
         }
     }
 

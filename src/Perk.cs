@@ -168,9 +168,9 @@ public abstract class Perk : MonoBehaviour, IDataClient
         return false;
     }
 
-    public void ChangeLevel(int amount)
+    public void ChangeLevel(int level)
     {
-        Level = amount;
+        Level = level;
         PerkManager.Instance.PerkUpgrade(this);
     }
 

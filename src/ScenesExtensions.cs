@@ -13,10 +13,10 @@ using UnityEngine.SceneManagement;
         /// </summary>
         public static AsyncOperation Load(this Scenes scene, bool loadAsync = false, bool hasLoading = true) {
             if(loadAsync) {
-                AsyncOperation mAsyncOperation = SceneManager.LoadSceneAsync(scene.ToString(), LoadSceneMode.Single);
+                AsyncOperation asyncOperation = SceneManager.LoadSceneAsync(scene.ToString(), LoadSceneMode.Single);
                 if(hasLoading)
-                    Loading.Instance.Show(mAsyncOperation);
-                return mAsyncOperation;
+                    Loading.Instance.Show(asyncOperation);
+                return asyncOperation;
             }
             SceneManager.LoadScene(scene.ToString());
             return null;

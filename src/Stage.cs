@@ -142,15 +142,15 @@ public class Stage
         info.Reward = StageGold;
         this.mSelectedEnemies.Add(info);
     }
-    private void SetHealthAndReward(Number health, Number reward, int number)
+    private void SetHealthAndReward(Number health, Number reward, int armorSum)
     {
         foreach (var item in mSelectedEnemies)
         {
             var armorType = (int)item.Enemy.ArmorType;
             // Each enemy's share is in proportion to its armor value: with a sum of 40, armor 2
             // gets 2/40 of the stage health.
-            item.Health = armorType * health / number;
-            item.Reward = armorType * reward / number;
+            item.Health = armorType * health / armorSum;
+            item.Reward = armorType * reward / armorSum;
         }
     }
     public void ReleaseStage()

@@ -32,9 +32,9 @@ public class StopwatchManager : MonoBehaviour
             watch.UpdateProgress(passedTime);
     }
 
-    void OnApplicationPause(bool focused)
+    void OnApplicationPause(bool paused)
     {
-        mApplicationPaused = focused;
+        mApplicationPaused = paused;
     }
 
     internal static void AddWatch(StopWatch watch)

@@ -108,9 +108,9 @@ public class UIBigReward : MonoBehaviour
         mInitialized = true;
     }
 
-    private void OnLevelUp(Currency type)
+    private void OnLevelUp(Currency reward)
     {
-        ShowReward(0, type.Gems, RewardShowingManager.Instance.GemImage, true);
+        ShowReward(0, reward.Gems, RewardShowingManager.Instance.GemImage, true);
     }
 
     public void Reward_OnClick()

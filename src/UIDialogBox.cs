@@ -11,11 +11,11 @@ public class UIDialogBox : UIWindow
         mPostAction = okClickAction;
         // The No button shows only for questions. OK runs the action, if any, before closing.
         NoButton.SetActive(type == DialogType.Question);
-        Language lan = Setting.Instance.CurrentLanguage;
+        Language language = Setting.Instance.CurrentLanguage;
         ENText.text = EnDialog;
         FAText.text = FaDialog;
-        ENText.gameObject.SetActive(lan == Language.En);
-        FAText.gameObject.SetActive(lan == Language.Fa);
+        ENText.gameObject.SetActive(language == Language.En);
+        FAText.gameObject.SetActive(language == Language.Fa);
         OpenWindow();
     }
 

@@ -21,8 +21,8 @@ public class UIDialogBoxManager : MonoBehaviour
                 return item;
             }
         }
-        UIDialogBox d = Instantiate(DialogPrefab, transform);
-        mDialogBoxes.Add(d);
-        return d;
+        UIDialogBox dialogBox = Instantiate(DialogPrefab, transform);
+        mDialogBoxes.Add(dialogBox);
+        return dialogBox;
     }
 }
