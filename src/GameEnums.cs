@@ -1,5 +1,5 @@
-// The game's enums. Only the members the code names; where the code reads a value as a number,
-// indexes with it or persists it, the value is stated.
+// The game's enums. Where the code reads a value as a number, indexes with it or persists it,
+// the value is stated.
 
 /// <summary>
 /// Dummy is 0: off Android and outside the editor AdManager's provider keeps the default.

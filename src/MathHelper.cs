@@ -13,8 +13,8 @@ public static class MathHelper
         if (totalSeconds >= 3600)
         {
             hour = (int)(totalSeconds / 3600);
-            // The remainder keeps the fraction, but line 199 truncates it, so 3725.9 seconds gives
-            // 1:02':05".
+            // The remainder keeps the fraction, but the cast to int below truncates it, so 3725.9
+            // seconds gives 1:02':05".
             totalSeconds %= 3600;
         }
         if (totalSeconds >= 60)
