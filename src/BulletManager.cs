@@ -23,8 +23,7 @@ public class BulletManager : MonoBehaviour {
             mBulletPools.Add(BulletName, mTransform.gameObject.AddComponent<BulletPool>());
             mBulletPools[BulletName].SetPrefab(BulletPrefab,mTransform);
         }
-        Bullet newBullet = mBulletPools[BulletName].NextBullet(mTransform);
-        return newBullet;
+        return mBulletPools[BulletName].NextBullet(mTransform);
     }
 
     /// <summary>
@@ -36,7 +35,6 @@ public class BulletManager : MonoBehaviour {
     }
 
     public static void JobsDone(Bullet bullet) {
-        string BulletName = bullet.name;
-        mBulletPools[BulletName].JobsDone(bullet);
+        mBulletPools[bullet.name].JobsDone(bullet);
     }
 }

@@ -29,8 +29,7 @@ public class CardPicker : MonoBehaviour {
 
     private WidgetType TypeOfCard() {        
         // Throws when every widget is at max level, because the list is then empty.
-        WidgetType type = mCards[UnityEngine.Random.Range(0, mCards.Count)];
-        return type;
+        return mCards[UnityEngine.Random.Range(0, mCards.Count)];
     }
 
     public void Start() {

@@ -28,25 +28,20 @@ public class CharacterIncoming : MonoBehaviour {
         switch (type) {
             case IncomingType.Chitler:
                 mAnimator.SetBool("Boss", true);
-                Transform t = DialogText.gameObject.transform;
                 Vector3 scale = new Vector3(-1, 1, 1);
                 gameObject.transform.localScale = scale;
-                t.localScale = scale;
+                DialogText.gameObject.transform.localScale = scale;
                 break;
             case IncomingType.AngrySoldier:
                 mAnimator.SetBool("Angry", true);
-                Transform t2 = DialogText.gameObject.transform;
-                Vector3 scale2 = new Vector3(1, 1, 1);
-                gameObject.transform.localScale = scale2;
-                t2.localScale = scale2;
+                gameObject.transform.localScale = Vector3.one;
+                DialogText.gameObject.transform.localScale = Vector3.one;
                 break;
             case IncomingType.SpeakSoldier:
                 mAnimator.SetBool("Speak", true);
 
-                Transform t3 = DialogText.gameObject.transform;
-                Vector3 scale3 = new Vector3(1, 1, 1);
-                gameObject.transform.localScale = scale3;
-                t3.localScale = scale3;
+                gameObject.transform.localScale = Vector3.one;
+                DialogText.gameObject.transform.localScale = Vector3.one;
                 break;
 
         }

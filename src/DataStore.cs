@@ -227,7 +227,7 @@ public class DataStore : MonoBehaviour
                 if (clientData == null)
                     throw new Exception("Empty data for key " + entry.Key);
 
-                var client = Nodes.FirstOrDefault(i => i.Name == entry.Key);
+                var client = Nodes.FirstOrDefault(node => node.Name == entry.Key);
                 if (client == null)
                 {
                     Log.ef("[DataStore] A data client with name {0} does not exist in cache", entry.Key);
@@ -295,16 +295,16 @@ public class DataStore : MonoBehaviour
 
         var dataTree = InitializeDataNode(new System.Version(Application.version));
 
-        var clients = dataTree[ROOT] as Dictionary<string, object>;
+        var clientsData = dataTree[ROOT] as Dictionary<string, object>;
 
         foreach (var entry in Nodes)
         {
             try
             {
-                var client = new Dictionary<string, object>();
-                entry.Client.SaveData(ref client);
+                var clientData = new Dictionary<string, object>();
+                entry.Client.SaveData(ref clientData);
 
-                clients[entry.Name] = client;
+                clientsData[entry.Name] = clientData;
             }
             catch (Exception exception)
             {
@@ -313,7 +313,7 @@ public class DataStore : MonoBehaviour
                 var previousData = mLastLoadedData[ROOT] as Dictionary<string, object>;
                 if (previousData.ContainsKey(entry.Name))
                 {
-                    clients[entry.Name] = previousData[entry.Name];
+                    clientsData[entry.Name] = previousData[entry.Name];
                     Log.ef("[DataStore] Exception while saving data for client {0}. Reverting to last loaded data.\n{1}", entry.Name, exception);
                 }
                 else
@@ -334,8 +334,6 @@ public class DataStore : MonoBehaviour
             // the same file.
             var now = DateTime.Now;
 
-            var filename = Application.version + "," + now.ToString("yyyyMMddHHmmss") + ".data";
-            filename = Path.Combine(SavePath, filename);
             snapshot = new DataSnapshot(new Version(Application.version), now, JSONConvert.ToJson(mLastLoadedData, true));
             snapshot.SaveLocal();
         }

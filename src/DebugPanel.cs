@@ -22,9 +22,9 @@ public class DebugPanel : MonoBehaviour
         // Keeps the panel alive across scene loads.
         DontDestroyOnLoad(this);
 
-        foreach (var name in WidgetManager.Instance.WidgetsData)
+        foreach (var widgetData in WidgetManager.Instance.WidgetsData)
         {
-            WidgetDropDone.options.Add(new Dropdown.OptionData(name.Type.ToString()));
+            WidgetDropDone.options.Add(new Dropdown.OptionData(widgetData.Type.ToString()));
         }
         // The extra Cancel entry sits after the last widget; picking it adds no card.
         WidgetDropDone.options.Add(new Dropdown.OptionData("Cancel"));
@@ -38,9 +38,6 @@ public class DebugPanel : MonoBehaviour
         // An exponential moving average with weight 0.1 smooths frame time, e.g. a steady 16.7 ms
         // gives about 60 fps.
         mDeltaTime += (Time.deltaTime - mDeltaTime) * 0.1f;
-
-        Int32 width = UnityEngine.Screen.width;
-        Int32 height = UnityEngine.Screen.height;
 
         Single msec = mDeltaTime * 1000.0f;
         Single fps = 1.0f / mDeltaTime;

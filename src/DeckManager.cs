@@ -46,7 +46,7 @@ public class DeckManager : MonoBehaviour, IDataClient
     {
         // Only the first locked slot after the unlocked ones is marked unlockable, which keeps
         // unlocking in slot order.
-        bool lockAble = false;
+        bool unlockableMarked = false;
         for (int i = 0; i < HowManyDeckAvailable; i++)
         {
             Deck deck = new Deck();
@@ -59,12 +59,12 @@ public class DeckManager : MonoBehaviour, IDataClient
             }
             else
             {
-                if (lockAble)
+                if (unlockableMarked)
                     mDecks[i].SetUnLockAble(false);
                 else
                 {
                     mDecks[i].SetUnLockAble(true);
-                    lockAble = true;
+                    unlockableMarked = true;
                 }
             }
             // mSavedWidgetType must hold at least HowManyDeckAvailable entries, or this index
@@ -137,7 +137,7 @@ public class DeckManager : MonoBehaviour, IDataClient
 
     public void SetCardToDeck(WidgetData card, bool WithGettinANewCard)
     {
-        bool mCardPlaced = false;
+        bool cardPlaced = false;
         foreach (var deck in Decks)
         {
             // A card held in any slot ends the search, so one card never sits in two slots.
@@ -153,13 +153,13 @@ public class DeckManager : MonoBehaviour, IDataClient
             if (!deck.Lock && deck.IsEmpty && !Decks.Exists(x => x.Card == card))
             {
                 deck.SetCard(card, WithGettinANewCard);
-                mCardPlaced = true;
+                cardPlaced = true;
                 return;
             }
         }
 
         // This is reached only when no unlocked slot is free and the card is not already held.
-        if (!mCardPlaced && !WithGettinANewCard)
+        if (!cardPlaced && !WithGettinANewCard)
         {
             Alert.Show("Your Deck Is Full!", "دست شما پر است", AlertType.Alert);
         }
@@ -192,8 +192,7 @@ public class DeckManager : MonoBehaviour, IDataClient
         // The unlock count is saved as a number of unlocked slots, not their positions, so it
         // relies on slots unlocking in order.
         mUnlockDecks = (int)data["UnlockDeck"];
-        List<object> CardTypes = data["Cards"] as List<object>;
-        foreach (var cardType in CardTypes)
+        foreach (var cardType in data["Cards"] as List<object>)
         {
             mSavedWidgetType.Add((int)cardType);
         }

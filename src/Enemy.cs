@@ -52,9 +52,8 @@ public class Enemy : MonoBehaviour
         {
             // The effect's speed reduction is a fraction. Base 6 with a reduction of 0.25 gives
             // 4.5. Speed drops to 0 in every game state except Play and ShowPerks.
-            float TempSpeed = mMovementSpeed * (1 - mEnemyAttackedEffect.SpeedReduction());
-            return TempSpeed * ((int)GamePlayManager.Instance.CurrentGameState == (int)GameState.Play
-                || (int)GamePlayManager.Instance.CurrentGameState == (int)GameState.ShowPerks ? 1 : 0);
+            return mMovementSpeed * (1 - mEnemyAttackedEffect.SpeedReduction()) * (GamePlayManager.Instance.CurrentGameState == GameState.Play
+                || GamePlayManager.Instance.CurrentGameState == GameState.ShowPerks ? 1 : 0);
         }
     }
     public Vector3 EnemyCenter
@@ -153,11 +152,11 @@ public class Enemy : MonoBehaviour
         mCurrentHealth = mMaxHealth = health;
         mColider.enabled = true;
         gameObject.SetActive(true);
-        mNavigator.baseOffset = (int)MovementType == (int)EnemyMovementType.Airal || initType == EnemyInitializeType.Parachute ? startPosition.position.y : 0;
+        mNavigator.baseOffset = MovementType == EnemyMovementType.Airal || initType == EnemyInitializeType.Parachute ? startPosition.position.y : 0;
         SetTargetAndShootingTransform();
         mNavigator.SetDestination(mTarget);
         // Boss armour accelerates slowly. Every other enemy reaches full speed almost at once.
-        mNavigator.acceleration = ((int)ArmorType == (int)EnemyArmorType.Boss) ? 8 : 100;
+        mNavigator.acceleration = (ArmorType == EnemyArmorType.Boss) ? 8 : 100;
         if (IndictorTransform == null)
         {
             IndictorTransform = this.transform;
@@ -231,7 +230,7 @@ public class Enemy : MonoBehaviour
     /// </summary>
     void SetTargetAndShootingTransform()
     {
-        float TempTarget = EnemyManager.Instance.AttackZone[2];
+        float targetZ = EnemyManager.Instance.AttackZone[2];
         float Shoothing = 0;
         switch (AttackType)
         {
@@ -255,7 +254,7 @@ public class Enemy : MonoBehaviour
             case EnemyAttackType.Boss:
                 {
                     Shoothing = EnemyManager.Instance.AttackZone[0];
-                    TempTarget = EnemyManager.Instance.AttackZone[1];
+                    targetZ = EnemyManager.Instance.AttackZone[1];
                     break;
                 }
             default:
@@ -264,13 +263,13 @@ public class Enemy : MonoBehaviour
         }
         // Integer Random.Range excludes its maximum, so x lies in -10..9 or -15..14. Only a
         // non-negative target z gets the ±7 jitter.
-        mTarget = TempTarget < 0 ?
-            new Vector3(Random.Range(-10, 10), 0, TempTarget) :
-            new Vector3(Random.Range(-15, 15), 0, TempTarget + Random.Range(-7, 7));
+        mTarget = targetZ < 0 ?
+            new Vector3(Random.Range(-10, 10), 0, targetZ) :
+            new Vector3(Random.Range(-15, 15), 0, targetZ + Random.Range(-7, 7));
         // Boss armour always aims at the exact centre line.
-        if ((int)ArmorType == (int)EnemyArmorType.Boss)
+        if (ArmorType == EnemyArmorType.Boss)
         {
-            mTarget = new Vector3(0, 0, TempTarget);
+            mTarget = new Vector3(0, 0, targetZ);
         }
         mShootingStart = Shoothing;
     }
@@ -478,7 +477,7 @@ public class Enemy : MonoBehaviour
     {
         // Airborne enemies that are not Heavy drop 0.2 per physics step while spinning. Heavy
         // flyers explode at height and leave no decal.
-        if ((int)MovementType == (int)EnemyMovementType.Airal && ArmorType != EnemyArmorType.Heavy)
+        if (MovementType == EnemyMovementType.Airal && ArmorType != EnemyArmorType.Heavy)
         {
             if (FallingEffect != null)
             {
@@ -526,9 +525,9 @@ public class Enemy : MonoBehaviour
             ChangeEnemyState(EnemyState.Killed);
         }
         // Listeners are called after any Killed transition, so they see the updated health.
-        GetDamageCallBack DoStuffCB = OnDamaged;
-        if (DoStuffCB != null)
-            DoStuffCB(damage);
+        GetDamageCallBack handler = OnDamaged;
+        if (handler != null)
+            handler(damage);
     }
     /// <summary>
     /// Uses realtime so the flash and swell end even when timeScale is 0. Each call adds and then
@@ -586,11 +585,11 @@ public class Enemy : MonoBehaviour
         {
             mOutOfRange = true;
         }
-        if ((int)MovementType == (int)EnemyMovementType.Airal && (int)mState == (int)EnemyState.Move)
+        if (MovementType == EnemyMovementType.Airal && mState == EnemyState.Move)
         {
             SetAiralEnemyHeight(Time.deltaTime);
         }
-        if ((int)mState == (int)EnemyState.Move || mState == EnemyState.Stop)
+        if (mState == EnemyState.Move || mState == EnemyState.Stop)
         {
             if (transform.position.z <= mTarget.z)
             {
@@ -628,9 +627,9 @@ public class Enemy : MonoBehaviour
             else mElapsedTimeForDps = 0;
             mEnemyAttackedEffect.Update(Time.deltaTime);
         }
-        UpdateCallBack DoStuffCB = OnUpdate;
-        if (DoStuffCB != null)
-            DoStuffCB();
+        UpdateCallBack handler = OnUpdate;
+        if (handler != null)
+            handler();
     }
     void UpdateSpeed()
     {
@@ -641,8 +640,7 @@ public class Enemy : MonoBehaviour
     void SetAiralEnemyHeight(float deltaTime)
     {
         // Flyers drift toward height 12 at 1.5 units per second and hover around it.
-        float Sign = Mathf.Sign(12 - mNavigator.baseOffset);
-        mNavigator.baseOffset += Sign * deltaTime * 1.5f;
+        mNavigator.baseOffset += Mathf.Sign(12 - mNavigator.baseOffset) * deltaTime * 1.5f;
     }
     void SetEffectVisuality()
     {

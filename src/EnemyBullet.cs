@@ -57,11 +57,9 @@ public class EnemyBullet : MonoBehaviour
         else
         {
             transform.Translate(Vector3.forward * Time.deltaTime * Speed);
-            Vector3 TargetDir = mTarget - transform.position;
-            Quaternion TempTarget = Quaternion.LookRotation(TargetDir);
             // Turns at most 100 degrees per second, which curves the bullet toward its aim point.
             transform.rotation = Quaternion.RotateTowards(transform.rotation,
-                TempTarget,
+                Quaternion.LookRotation(mTarget - transform.position),
                 100 * Time.deltaTime);
         }
     }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Simple instantiation and pooling truventory for enemy 
+/// Simple instantiation and pooling for enemies and their bullets 
 /// </summary>
 public class EnemyPool : MonoBehaviour {
 
@@ -42,11 +42,10 @@ public class EnemyPool : MonoBehaviour {
             // the prefab it came from.
             if (enemyReady.gameObject.name == enemy.gameObject.name + "(Clone)")
             {
-                Enemy tempEnemy = enemyReady;
                 // Removing inside the foreach is allowed only because the method returns right
                 // away.
-                mEnemyReadyToInstatiate.Remove(tempEnemy);
-                return tempEnemy;
+                mEnemyReadyToInstatiate.Remove(enemyReady);
+                return enemyReady;
             }
         }
         return Instantiate(enemy, mTransform);
@@ -62,9 +61,8 @@ public class EnemyPool : MonoBehaviour {
         {
             if (Bull.gameObject.name == bullet.gameObject.name + "(Clone)")
             {
-                EnemyBullet tempBulle = Bull;
-                mBulletReadyToInstantite.Remove(tempBulle);
-                return tempBulle;
+                mBulletReadyToInstantite.Remove(Bull);
+                return Bull;
             }
         }
         return Instantiate(bullet, mTransform);
@@ -74,18 +72,18 @@ public class EnemyPool : MonoBehaviour {
     /// <summary>
     /// Job done when a bullet or enemy is killed
     /// </summary>
-    /// <param name="enemy"></param>
-    public static void JobsDone(object enemy)
+    /// <param name="pooled"></param>
+    public static void JobsDone(object pooled)
     {
         // The exact type is compared, so instances of a subclass of Enemy or EnemyBullet are never
         // added to either pool.
-        if(enemy.GetType() == typeof(Enemy))
+        if(pooled.GetType() == typeof(Enemy))
         {
-            mEnemyReadyToInstatiate.Add((Enemy)enemy);
+            mEnemyReadyToInstatiate.Add((Enemy)pooled);
         }
-        if (enemy.GetType() == typeof(EnemyBullet))
+        if (pooled.GetType() == typeof(EnemyBullet))
         {
-            mBulletReadyToInstantite.Add((EnemyBullet)enemy);
+            mBulletReadyToInstantite.Add((EnemyBullet)pooled);
         }
     }
 

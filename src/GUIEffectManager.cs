@@ -57,9 +57,7 @@ public class GUIEffectManager : MonoBehaviour
             return;
 
         // Upper bound is exclusive, so this gives a 50 percent chance to show the character.
-        int num = Random.Range(0, 2);
-
-        if (num == 1)
+        if (Random.Range(0, 2) == 1)
         {
             Instance.CharacterIncoming.gameObject.GetComponent<CharacterIncoming>().StartSpeak(type);
             Instance.CharacterIncoming.StartEffect(2);

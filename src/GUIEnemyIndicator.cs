@@ -24,9 +24,9 @@ public class GUIEnemyIndicator : MonoBehaviour
     /// </summary>
     public void DisableIndicator()
     {
-        foreach (var t in mDamageText)
+        foreach (var damageText in mDamageText)
         {
-            t.StopShowing();
+            damageText.StopShowing();
         }
 
         Pointer.SetActive(false);
@@ -58,7 +58,7 @@ public class GUIEnemyIndicator : MonoBehaviour
             DisableIndicator();
             return;
         }
-        newTransform(mEnemy.IndictorTransform);
+        FollowTarget(mEnemy.IndictorTransform);
         Pointer.SetActive(mOutOfScreen || !mGetDamage);
         HealthSlider.gameObject.SetActive(!mOutOfScreen && mGetDamage);
     }
@@ -70,9 +70,8 @@ public class GUIEnemyIndicator : MonoBehaviour
         {
             ShowText(damage);
         }
-        // Cast to double before dividing, e.g. 30/120 gives 0.25 rather than integer zero.
-        var ratio = (float)((double)mEnemy.CurrentHealth / (double)mEnemy.MaxHealth);
-        HealthSlider.value = ratio;
+        // Divides as doubles, e.g. 30/120 gives 0.25 rather than integer zero.
+        HealthSlider.value = (float)(mEnemy.CurrentHealth / mEnemy.MaxHealth);
     }
 
     void ShowText(Number damage)
@@ -94,16 +93,16 @@ public class GUIEnemyIndicator : MonoBehaviour
             mDamageText.Add(damageText);
         }
 
-        damageText.StartShow(("-"+damage).ToString());
+        damageText.StartShow("-" + damage);
     }
 
     /// <summary>
     /// Clamps the indicator to the screen edge and rotates it toward the off-screen enemy; later
     /// checks override earlier ones, so a corner takes the vertical edge rotation.
     /// </summary>
-    public void newTransform(Transform tr)
+    public void FollowTarget(Transform target)
     {
-        Vector3 screenPoint = mCamera.WorldToScreenPoint(tr.transform.position);
+        Vector3 screenPoint = mCamera.WorldToScreenPoint(target.position);
         float width = Screen.width;
         float height = Screen.height;
         float x = screenPoint.x;

@@ -24,7 +24,7 @@ public class GUIHeader : MonoBehaviour
     {
         var totalHealth = GameManager.Instance.HQHealth;
         // Double division keeps the fraction, e.g. 450 of 600 fills 0.75.
-        HealthBar.value = (float)((double)CurrentHealth / (double)totalHealth);
+        HealthBar.value = (float)(CurrentHealth / totalHealth);
         HealthNumber.text = CurrentHealth + "/" + totalHealth;
     }
 
@@ -42,12 +42,11 @@ public class GUIHeader : MonoBehaviour
             var grid = GageGrid.GetComponent<GridLayoutGroup>();
             // Spaces cells across the slider width, e.g. width 300, 5 cells of 40 gives 300/5-40 =
             // 20.
-            float sparcing = SheildSlider.gameObject.GetComponent<RectTransform>().sizeDelta.x / currentSheild - grid.cellSize.x;
-            grid.spacing = new Vector2(sparcing, 0);
+            grid.spacing = new Vector2(SheildSlider.gameObject.GetComponent<RectTransform>().sizeDelta.x / currentSheild - grid.cellSize.x, 0);
             mMaxSheild = currentSheild;
         }
         // Fraction of the first recorded maximum, e.g. 3 of 5 gives 0.6.
-        SheildSlider.value = (float)currentSheild / (float)mMaxSheild;
+        SheildSlider.value = (float)currentSheild / mMaxSheild;
         SheildBar.SetActive(currentSheild > 0);
 
     }

@@ -21,10 +21,9 @@ public class GUIPerkAndAbilitySign : MonoBehaviour
         {
             mCanvasGroup = GetComponent<CanvasGroup>();
         }
-        var backIcone = BackIcone;
         var sprite = perk.PerkSprite;
         IconeImage.sprite = sprite;
-        backIcone.sprite = sprite;
+        BackIcone.sprite = sprite;
         gameObject.SetActive(true);
         // Both coroutines run together; Showing waits for Counting to clear IsCounting before
         // fading out.
@@ -62,13 +61,12 @@ public class GUIPerkAndAbilitySign : MonoBehaviour
     IEnumerator Counting(float time)
     {
         IsCounting = true;
-        float realTime = time;
         float elpsedTime = 0;
-        while (elpsedTime < realTime)
+        while (elpsedTime < time)
         {
             elpsedTime += Time.deltaTime;
             // Fill drops from 1 to 0, e.g. 3 s into 10 s gives 0.7.
-            IconeImage.fillAmount = 1 - elpsedTime / realTime;
+            IconeImage.fillAmount = 1 - elpsedTime / time;
             yield return new WaitForFixedUpdate();
         }
         IsCounting = false;

@@ -30,28 +30,22 @@ public class GUITarget : MonoBehaviour
         {
             case "EnemyRocket":
             case "Enemy":
-                var enemyDot = TargetDot;
-                var enemyColor = OnTargetColor;
-                TargetImage.color = enemyColor;
-                SecondTarget.color = enemyColor;
-                enemyDot.color = enemyColor;
+                TargetImage.color = OnTargetColor;
+                SecondTarget.color = OnTargetColor;
+                TargetDot.color = OnTargetColor;
                 onEnemy = true;
                 break;
             case "Crate":
-                var crate = TargetDot;
-                var crateColor = OnCrate;
-                TargetImage.color = crateColor;
-                SecondTarget.color = crateColor;
-                crate.color = crateColor;
+                TargetImage.color = OnCrate;
+                SecondTarget.color = OnCrate;
+                TargetDot.color = OnCrate;
                 onEnemy = true;
                 break;
 
             default :
-                var normalDot = TargetDot;
-                var normalColor = NormalColor;
-                TargetImage.color = normalColor;
-                SecondTarget.color = normalColor;
-                normalDot.color = normalColor;
+                TargetImage.color = NormalColor;
+                SecondTarget.color = NormalColor;
+                TargetDot.color = NormalColor;
                 onEnemy = false;
                 break;
         }
@@ -80,9 +74,8 @@ public class GUITarget : MonoBehaviour
             ray = mRayCamera.ScreenPointToRay(transform.position);
 
         // Radius 2 makes near misses still count as over a target.
-        var hitedObject = Physics.SphereCastAll(ray, 2).ToList();
         // Only tagged hits count as targets.
-        var enemys = hitedObject.Where(x => x.transform.tag != "Untagged").ToList();
+        var enemys = Physics.SphereCastAll(ray, 2).Where(x => x.transform.tag != "Untagged").ToList();
         if (enemys.Count > 0)
         {
             // Only the first tagged hit that is an enemy, rocket or crate sets the aim; other tags

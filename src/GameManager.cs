@@ -29,7 +29,7 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// Base 200 scaled by the boost: a 50 percent boost gives 300.
     /// </summary>
-    public Number HQHealth { get { return (double)(200 * (1 + mHealtBoost)); } }
+    public Number HQHealth { get { return 200 * (1 + mHealtBoost); } }
 
     private float mDamageBoost;
     public float DamageBoost { get { return mDamageBoost; } }

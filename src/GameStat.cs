@@ -39,7 +39,7 @@ public class GameStat : MonoBehaviour
         if (!Scenes.Game.IsActive())
             return;
         mElapsedTime += Time.deltaTime;
-        mEnemyCurrentHealth = (Number)mEnemyInWave.Sum(x => (double)x.CurrentHealth);
+        mEnemyCurrentHealth = mEnemyInWave.Sum(x => (double)x.CurrentHealth);
         mTotalDps = GunManager.TotalGunDps() * GamePlayManager.Instance.DamageBoost;
         DpsText.text = "DPS: " + mTotalDps.ToString();
         ElapsedTime.text = "Time Elasped: " + GetTimeString(mElapsedTime);

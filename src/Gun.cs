@@ -38,7 +38,7 @@ public class Gun : MonoBehaviour
         }
         if(EnemyManager.Instance==null || !mIsShooting)
             return;
-        SetTarget(Time.deltaTime);
+        AimAtTarget(Time.deltaTime);
     }
 
     public void StartShooting()
@@ -115,10 +115,9 @@ public class Gun : MonoBehaviour
         BulletManager.AccuredBullet(BulletPrfab).Shoot(GunProperty, Rifling);
     }
 
-    private void SetTarget(float deltaTime)
+    private void AimAtTarget(float deltaTime)
     {
-        var gunManager = GunManager.Instance;
-        Vector3 target = gunManager.Target.position;
+        Vector3 target = GunManager.Instance.Target.position;
         var enemy = EnemyManager.NearestEnemy(transform);
         Vector3 enemyPos = enemy != null ? EnemyManager.NearestEnemy(transform).EnemyCenter : target;
         Vector3 difrence = enemyPos - transform.position;

@@ -40,7 +40,7 @@ public class GunBasicData
         Number result = 0;
         if (Type == GunType.MG)
         {
-            result = (Number)(Mathf.Pow(1.08f, Level - 1) * (9 + Level));
+            result = Mathf.Pow(1.08f, Level - 1) * (9 + Level);
         }
         else if (Level <= 0)
         {

@@ -40,11 +40,9 @@ public class IAP{
     public string CostString()
     {
         
-        bool lang = Setting.Instance.CurrentLanguage == Language.En;
+        bool isEnglish = Setting.Instance.CurrentLanguage == Language.En;
         bool inGoolge = MarketManager.Instance.CurrentMarket == Markets.GooglePlay;
 
-        string cost = inGoolge ? DollorCost + " $" : lang ? ToomanCost + " IRT" : ToomanCost + "تومان ";
-
-        return cost;
+        return inGoolge ? DollorCost + " $" : isEnglish ? ToomanCost + " IRT" : ToomanCost + "تومان ";
     }
 }

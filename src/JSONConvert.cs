@@ -24,32 +24,30 @@ public static class JSONConvert
     {
         // Only a top-level JSON object is supported; an array or scalar root makes the cast null,
         // and ProcessJsonObject then fails.
-        object obj = JsonConvert.DeserializeObject(strJson);
-
-        return ProcessJsonObject(obj as JObject);
+        return ProcessJsonObject(JsonConvert.DeserializeObject(strJson) as JObject);
     }
 
     private static object ProcessJsonValue(JToken entry)
     {
         if (entry.Type == JTokenType.Boolean)
-            return (bool)entry as object;
+            return (bool)entry;
 
         // Floats are narrowed to float, so values beyond float precision lose digits.
         if (entry.Type == JTokenType.Float)
         {
-            return (float)entry as object;
+            return (float)entry;
         }
 
         // Integers are cast to int, so a value outside int range throws instead of widening to
         // long.
         if (entry.Type == JTokenType.Integer)
         {
-            return (int)entry as object;
+            return (int)entry;
         }
 
         if (entry.Type == JTokenType.String)
         {
-            return (string)entry as object;
+            return (string)entry;
         }
 
         if (entry.Type == JTokenType.Array)
@@ -68,16 +66,16 @@ public static class JSONConvert
 
     private static Dictionary<string, object> ProcessJsonObject(JObject rawJson)
     {
-        Dictionary<string, object> d = new Dictionary<string, object>();
+        Dictionary<string, object> result = new Dictionary<string, object>();
 
         var enumer = rawJson.GetEnumerator();
         while (enumer.MoveNext())
         {
             // Indexer assignment lets a repeated key keep the last value rather than throw.
-            d[enumer.Current.Key] = ProcessJsonValue(enumer.Current.Value);
+            result[enumer.Current.Key] = ProcessJsonValue(enumer.Current.Value);
         }
 
-        return d;
+        return result;
     }
 
     private static List<object> ProcessJsonArray(JArray rawJson)

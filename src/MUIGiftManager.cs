@@ -29,14 +29,13 @@ public class MUIGiftManager : MonoBehaviour
             CountText.text = CurrentGift.Amount.ToString();
             if (CurrentGift.type == GiftType.InstaElrobexGift)
             {
-                // Language value 0 is taken to be English.
-                ButtonText.text = (int)Setting.Instance.CurrentLanguage == 0 ? "Follow Us" : "دنبال کنید";
+                ButtonText.text = Setting.Instance.CurrentLanguage == Language.En ? "Follow Us" : "دنبال کنید";
             }
             else if (CurrentGift.type == GiftType.TelegramElrobexGift) {
-                ButtonText.text = (int)Setting.Instance.CurrentLanguage == 0 ? "Follow Us" : "دنبال کنید";
+                ButtonText.text = Setting.Instance.CurrentLanguage == Language.En ? "Follow Us" : "دنبال کنید";
             }
             else {
-                ButtonText.text = (int)Setting.Instance.CurrentLanguage == 0 ? "Watch Video" : "تماشاي ویدیو";
+                ButtonText.text = Setting.Instance.CurrentLanguage == Language.En ? "Watch Video" : "تماشاي ویدیو";
             }
         }
         // Calls the handler directly once so the button matches the current state before any event

@@ -38,7 +38,7 @@ public class MUIGunCard : MonoBehaviour
 
     public void RefreshData() {
         // Locked guns show no level text.
-        LevelText.text = mGun.Locked ? string.Empty : ((int)Setting.Instance.CurrentLanguage == 0 ? "LVL " : "سطح ") + mGun.BasicData.Level;
+        LevelText.text = mGun.Locked ? string.Empty : (Setting.Instance.CurrentLanguage == Language.En ? "LVL " : "سطح ") + mGun.BasicData.Level;
         UnlockObject.SetActive(mGun.Locked);
         UpgradObject.SetActive(!mGun.Locked);
         if (mGun.CheckForUpgarde())

@@ -51,7 +51,7 @@ public class MUIWidgetCard : MonoBehaviour {
         CardClaimedText.text = Data.isMaxLevel ? maxLevel : Data.RemainingCard().ToString()+"/"+Data.CardForNextLevel().ToString();
 
         // Uses the label's counts: "3/10" fills the slider to 0.3.
-        CardSlider.value = Data.isMaxLevel ? 1f : (float)Data.RemainingCard() / (float)Data.CardForNextLevel();
+        CardSlider.value = Data.isMaxLevel ? 1f : (float)Data.RemainingCard() / Data.CardForNextLevel();
     }
 
     public void Info_OnClick()

@@ -21,16 +21,14 @@ public class MapsData : MonoBehaviour
         var eraNameber = (StageNumber-1) / 10;
         // Eras cycle through the maps; with 3 maps, stage 31 falls in era 3 and uses map 0. An
         // empty Maps array throws here.
-        var n = eraNameber % Maps.Length;
-        return Maps[n];
+        return Maps[eraNameber % Maps.Length];
     }
 
 	public Stage DataOfStage(int stageNumber) {
         var map = GiveMyStageMap(stageNumber);
         // Maps the stage to its slot within its era: stage 13 gives 2, and stage 20 gives 9 rather
         // than -1.
-        int n = stageNumber % 10 == 0? 9 : stageNumber % 10 - 1;
-        var stage = new Stage();
-        return stage.GetStage(stageNumber, map.StagesData[n], map);
+        int stageIndex = stageNumber % 10 == 0? 9 : stageNumber % 10 - 1;
+        return new Stage().GetStage(stageNumber, map.StagesData[stageIndex], map);
     }
 }

@@ -158,7 +158,7 @@ public class Number
 
     public static string Serialize(double value)
     {
-        Number num = (Number)value;
+        Number num = value;
         return num.SerializedRealPart.ToString() + "," + num.SerializedOrderPart.ToString();
     }
 
@@ -166,10 +166,10 @@ public class Number
     {
         try
         {
-            string[] splt = token.Split(',');
-            double realPart = double.Parse(splt[0]);
-            int powr = int.Parse(splt[1]);
-            return powr >= 0 ? realPart * Math.Pow(10, powr) : realPart * Math.Pow(10, powr);
+            string[] parts = token.Split(',');
+            double realPart = double.Parse(parts[0]);
+            int power = int.Parse(parts[1]);
+            return power >= 0 ? realPart * Math.Pow(10, power) : realPart * Math.Pow(10, power);
         }
         catch (Exception ex)
         {

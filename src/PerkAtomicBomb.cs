@@ -34,6 +34,6 @@ public class PerkAtomicBomb : Perk
     private Number Damage(int level)
     {
         // With BaseDamage 10 at level 3, the damage is 25 × the main gun DPS.
-        return (BaseDamage + (level * 5)) * (double)GunManager.MainGunDps();
+        return (BaseDamage + (level * 5)) * GunManager.MainGunDps();
     }
 }

@@ -88,8 +88,8 @@ public class Player : MonoBehaviour, IDataClient {
         UIItemDropedManager.Instance.DropItem(posision, worth.Coins, RewardType.Coin);
     }
 
-    public static void AddGem(Currency worth, Vector3 transform) {
-        UIItemDropedManager.Instance.DropItem(transform, worth.Gems, RewardType.Gem);
+    public static void AddGem(Currency worth, Vector3 position) {
+        UIItemDropedManager.Instance.DropItem(position, worth.Gems, RewardType.Gem);
     }
 
     /// <summary>
@@ -147,7 +147,7 @@ public class Player : MonoBehaviour, IDataClient {
     /// otherwise.
     /// </summary>
     void IDataClient.LoadData(System.Version serializationVersion, Dictionary<string, object> data) {
-        mCredits[(int)CurrencyType.Coin].Coins = (Number)Number.Deserialize(data["Coins"] as string);
+        mCredits[(int)CurrencyType.Coin].Coins = Number.Deserialize(data["Coins"] as string);
         mCredits[(int)CurrencyType.Gem].Gems = (int)data["Gems"];
         Stars = (int)data["Stars"];
         StageNumber = (int)data["Stage"];

@@ -52,7 +52,7 @@ public class ResolutionManager : MonoBehaviour {
     /// </summary>
     private void SetMaxResolution() {
         if (Screen.height >= MaxHeightSize) {
-            float ratio = (float)Screen.width / (float)Screen.height;
+            float ratio = (float)Screen.width / Screen.height;
             mMaxResolution = new Vector2(MaxHeightSize * ratio, MaxHeightSize);
             return;
         }

@@ -60,11 +60,10 @@ public class Tutorial : MonoBehaviour
     {
         EnText.text = mData.EnDialog;
         FaText.text = mData.FaDialog;
-        Language lan = Setting.Instance.CurrentLanguage;
-        string dialog = lan == Language.En ? mData.EnDialog : mData.FaDialog;
+        string dialog = Setting.Instance.CurrentLanguage == Language.En ? mData.EnDialog : mData.FaDialog;
         // Toggles the pointer every 0.1 real seconds for each word, so longer text blinks longer.
         // The total is the word count times 0.1 s plus 0.5 s, and clicks are ignored until then.
-        foreach (var wor in dialog.Split())
+        foreach (var word in dialog.Split())
         {
             yield return new WaitForSecondsRealtime(0.1f);
             MouseObject.SetActive(!MouseObject.activeSelf);
@@ -153,8 +152,7 @@ public class TutorialPhase
     public void CheckForNext()
     {
         // Past the last step, the phase finishes instead of indexing outside the datas array.
-        bool isEnd = datas.Length <= mCurrentStep + 1;
-        if (isEnd)
+        if (datas.Length <= mCurrentStep + 1)
         {
             Finish();
             TutorialManager.Instance.PhaseFinished();

@@ -10,39 +10,39 @@ public class TutorialsAction : MonoBehaviour
     {
         if (phase == TutrialPhase.Welcome && stap == 1)
         {
-            return new System.Action(() => 
+            return () => 
             {
                 MainMenuManger.Instance.StartGame();
-            });
+            };
         }
         else if (phase == TutrialPhase.UpgradMG && stap == 1)
         {
-            return new System.Action(() =>
+            return () =>
             {
                 MUIManager.Instance.ChangePanel(Panels.Guns);
-            });
+            };
         }
         else if (phase == TutrialPhase.UpgradMG && stap == 2)
         {
-            return new System.Action(() =>
+            return () =>
             {
                 // The position argument is always zero when called from here.
                 GunManager.Instance.GetGunWithType(GunType.MG).Upgrade(Vector3.zero);
-            });
+            };
         }
         else if (phase == TutrialPhase.UpgradMG && stap == 3)
         {
-            return new System.Action(() =>
+            return () =>
             {
                 MUIManager.Instance.ChangePanel(Panels.Home);
-            });
+            };
         }
         else if (phase == TutrialPhase.UpgradMG && stap == 4)
         {
-            return new System.Action(() =>
+            return () =>
             {
                 MainMenuManger.Instance.StartGame();
-            });
+            };
         }
 
         return null;

@@ -93,9 +93,9 @@ public class UICurrencyCounter : MonoBehaviour
                 }
 
 
-                Number sum = ((Number)mLastNumber - (Number)mCurrentNumber) / 20.0;
+                Number step = (mLastNumber - mCurrentNumber) / 20.0;
                 Counted += 1;
-                mCurrentNumber += sum;
+                mCurrentNumber += step;
                 AmountText.text = type == CurrencyType.Coin ? mCurrentNumber.ToString() : ((int)mCurrentNumber).ToString();
                 yield return new WaitForSecondsRealtime(0.03f);
             }
@@ -110,7 +110,6 @@ public class UICurrencyCounter : MonoBehaviour
     {
         if (AutoHide)
         {
-            var canvasGroup = Canvas.GetComponent<CanvasGroup>();
             Canvas.alpha = 0;
         }
     }

@@ -27,7 +27,7 @@ public class UIDropItem : MonoBehaviour
     {
         OpacityGroup.alpha = 0;
         transform.position = dropPosition;
-        transform.localScale = new Vector3(1, 1, 1);
+        transform.localScale = Vector3.one;
         gameObject.SetActive(true);
         // The coroutine starts before mType is set, but it reads the type only after its first
         // yield.
